@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+using SimpleJSON;
+
+public class FirstTimePanelScript : MonoBehaviour {
+	public GameObject panel;
+
+
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+using UnityEngine.UI;
+using SimpleJSON;
+
+public class HeadlineAnswerScript : MonoBehaviour {
+}
