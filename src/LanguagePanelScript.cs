@@ -7,6 +7,7 @@ public class LanguagePanelScript : MonoBehaviour {
 
 	public void setLanguage(string language){
 		PlayerPrefs.SetString("language", language);
+		panel.GetComponent<Panel>().language = language;
 		panel.GetComponent<Panel>().refreshLAbels();
 		GameObject.Find("LoginPanel").GetComponent<LoginScript>().logInDevice();
 		panel.audio.Play();
