@@ -6,7 +6,7 @@ using UnityEngine;
 
 /// <summary>
 /// The start: builds the scene, runs frames in real time (about 30 a second) until Application.Quit
-/// or the end of input, and carries out one command from standard input at each frame.
+/// or the end of input, and carries out one command from standard input after each frame.
 /// </summary>
 public static class Program
 {
@@ -24,6 +24,9 @@ public static class Program
 		Stopwatch clock = Stopwatch.StartNew();
 		double waitUntil = 0, last = 0;
 		while (!FrameLoop.quit) {
+			double now = clock.Elapsed.TotalSeconds;
+			FrameLoop.Step((float)(now - last));
+			last = now;
 			string command;
 			if (clock.Elapsed.TotalSeconds >= waitUntil && commands.TryDequeue(out command)) {
 				string[] words = command.Trim().Split(' ');
@@ -36,9 +39,6 @@ public static class Program
 			} else if (inputEnded && commands.IsEmpty && clock.Elapsed.TotalSeconds >= waitUntil) {
 				break;
 			}
-			double now = clock.Elapsed.TotalSeconds;
-			FrameLoop.Step((float)(now - last));
-			last = now;
 			Thread.Sleep(Math.Max(0, (int)(1000 / 30.0 - (clock.Elapsed.TotalSeconds - now) * 1000)));
 		}
 	}

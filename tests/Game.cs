@@ -56,10 +56,17 @@ public class Game
 		}
 	}
 
+	/// <summary>Runs until the panel is on screen, the view has stopped turning and nothing is loading.</summary>
+	public void Settle(string panel)
+	{
+		RunUntil(() => OnScreen(panel) && !MainPanel.bLoading && MainPanel.loadingPanel == string.Empty && Find("MainPanel").transform.rotation.eulerAngles.y == 0);
+	}
+
+	/// <summary>One frame of 1/30 s once the downloads and pings on their way are in, so replies never race the game clock.</summary>
 	void Frame()
 	{
+		for (int i = 0; FrameLoop.Waiting && i < 5000; i++) Thread.Sleep(1);
 		FrameLoop.Step(1 / 30f);
-		Thread.Sleep(2);
 	}
 
 	public static GameObject Find(string path) { return GameObject.Find(path); }
@@ -75,7 +82,7 @@ public class Game
 	{
 		Game game = new Game("demo-device");
 		game.Do("LanguagePanel setLanguage en");
-		game.RunUntil(() => OnScreen("HomePanel") && MainPanel.currentPanel == "HomePanel");
+		game.Settle("HomePanel");
 		return game;
 	}
 }

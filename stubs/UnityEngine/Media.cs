@@ -31,6 +31,8 @@ namespace UnityEngine
 			pending.Add(this);
 		}
 
+		internal static bool InFlight { get { return pending.Exists(www => !www.download.IsCompleted); } }
+
 		internal static void DeliverFinished()
 		{
 			while (pending.Count > 0 && pending[0].download.IsCompleted) {
@@ -155,14 +157,17 @@ namespace UnityEngine
 	/// </summary>
 	public class Ping
 	{
+		internal static int inFlight;
 		bool done;
 
 		public Ping(string address)
 		{
 			string target = Environment.GetEnvironmentVariable("PING_ADDRESS");
 			if (string.IsNullOrEmpty(target)) return;
+			System.Threading.Interlocked.Increment(ref inFlight);
 			new System.Net.NetworkInformation.Ping().SendPingAsync(IPAddress.Parse(target), 1000).ContinueWith(reply => {
 				done = reply.IsCompletedSuccessfully && reply.Result.Status == System.Net.NetworkInformation.IPStatus.Success;
+				System.Threading.Interlocked.Decrement(ref inFlight);
 			});
 		}
 

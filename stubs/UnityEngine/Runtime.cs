@@ -125,6 +125,9 @@ namespace UnityEngine
 
 		public static IList<Transform> Roots { get { return roots; } }
 
+		/// <summary>True while a download or a ping is on its way; a host may wait for it before a frame.</summary>
+		public static bool Waiting { get { return WWW.InFlight || Ping.inFlight > 0; } }
+
 		/// <summary>An empty scene at time 0; stored preferences are read again.</summary>
 		public static void Reset()
 		{
