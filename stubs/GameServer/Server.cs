@@ -282,7 +282,7 @@ public static class Server
 	/// <summary>A 32x32 PNG in colours made from the id: a face has a plain background and a figure, a logo or kit a shape on white.</summary>
 	static byte[] Picture(string kind, int id)
 	{
-		byte[] colour = { (byte)(40 + id * 67 % 200), (byte)(40 + id * 131 % 200), (byte)(40 + id * 29 % 200), 255 };
+		byte[] colour = { (byte)(40 + id * 67 % 120), (byte)(40 + id * 131 % 120), (byte)(40 + id * 29 % 120), 255 };
 		byte[] background = kind == "face" ? new byte[] { 235, 235, 220, 255 } : new byte[] { 255, 255, 255, 255 };
 		byte[] data = new byte[32 * 32 * 4];
 		for (int y = 0; y < 32; y++)
