@@ -85,4 +85,17 @@ public class Game
 		game.Settle("HomePanel");
 		return game;
 	}
+
+	/// <summary>Home with the squad and its faces loaded, then the setup of the row'th next match.</summary>
+	public static Game MatchSetup(int row)
+	{
+		Game game = AtHome();
+		game.Run(2f);
+		game.Do("MainPanel click NextPanel");
+		game.Settle("NextPanel");
+		game.Run(1f);
+		game.Do("NextPanel buttonClick " + row);
+		game.Settle("SetupPanel");
+		return game;
+	}
 }

@@ -8,23 +8,10 @@ public class LineupTests
 {
 	const string Pitch = "PlayerFieldPanel/imgField/imgPosition";
 
-	/// <summary>Home with the squad's faces stored, then the setup of the row'th next match.</summary>
-	static Game Setup(int row)
-	{
-		Game game = AtHome();
-		game.Run(2f);
-		game.Do("MainPanel click NextPanel");
-		game.Settle("NextPanel");
-		game.Run(1f);
-		game.Do("NextPanel buttonClick " + row);
-		game.Settle("SetupPanel");
-		return game;
-	}
-
 	[Fact]
 	public void LineupShowsTheStoredPlayersAndSavesChanges()
 	{
-		Game game = Setup(2);
+		Game game = MatchSetup(2);
 		game.Do("SetupPanel clickField");
 		game.Settle("PlayerFieldPanel");
 		Assert.Equal("Kováč", Text(Pitch + "1/btnName/Text"));
@@ -78,7 +65,7 @@ public class LineupTests
 	[Fact]
 	public void SpecialistsArePickedThroughTheChooserAndSaved()
 	{
-		Game game = Setup(1);
+		Game game = MatchSetup(1);
 		game.Do("SetupPanel clickSpecialist");
 		game.Settle("SpecialistPanel");
 		game.Run(0.2f);

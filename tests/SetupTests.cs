@@ -6,22 +6,10 @@ using static Game;
 /// <summary>Jobs 11, 12, 15, 16: next matches and match setup, tactics, motivation and rest bonuses.</summary>
 public class SetupTests
 {
-	/// <summary>Home, then the next matches, then the setup of the row'th match.</summary>
-	static Game Setup(int row)
-	{
-		Game game = AtHome();
-		game.Do("MainPanel click NextPanel");
-		game.Settle("NextPanel");
-		game.Run(1f);
-		game.Do("NextPanel buttonClick " + row);
-		game.Settle("SetupPanel");
-		return game;
-	}
-
 	[Fact]
 	public void NextMatchesShowWhatIsSavedAndOpenTheMatchSetup()
 	{
-		Game game = Setup(2);
+		Game game = MatchSetup(2);
 		const string rows = "NextPanel/Headeline_played_matches/lblPosition_";
 		Assert.Equal("FC Tatran vs. Zbrojovka Port", Text(rows + "1/lblMatch"));
 		Assert.Equal("2026-12-20", Text(rows + "1/lblDate"));
@@ -41,7 +29,7 @@ public class SetupTests
 	[Fact]
 	public void TacticsPageThroughTheOptionsAndSave()
 	{
-		Game game = Setup(1);
+		Game game = MatchSetup(1);
 		Assert.Equal("vata", Sprite("SetupPanel/btnSetup/imgOK"));
 		game.Do("SetupPanel clickTactic");
 		game.Settle("TacticPanel");
@@ -74,7 +62,7 @@ public class SetupTests
 	[Fact]
 	public void MotivationBonusIsChosenSavedAndThenLocked()
 	{
-		Game game = Setup(1);
+		Game game = MatchSetup(1);
 		game.Do("SetupPanel clickMotivation");
 		game.Settle("MotivationPanel");
 		Assert.Equal("Motivation/motivation_4_on_en", Sprite("MotivationPanel/btnMotivation_4"));
@@ -98,7 +86,7 @@ public class SetupTests
 	[Fact]
 	public void RestBonusIsChosenSavedAndThenLocked()
 	{
-		Game game = Setup(1);
+		Game game = MatchSetup(1);
 		game.Do("SetupPanel clickRest");
 		game.Settle("RestPanel");
 		Assert.Equal("Rest/rest_2_on", Sprite("RestPanel/btnMotivation_2"));
