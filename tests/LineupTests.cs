@@ -60,16 +60,21 @@ public class LineupTests
 		Assert.Equal("3-4-3", saved.formation);
 		Assert.Equal(new[] { 101, 102, 0, 0, 103, 106, 107, 108, 109, 110, 111 }, saved.players);
 		Assert.Equal(new[] { 112, 104, 114, 115, 116, 0 }, saved.subs);
+		game.Do("SetupPanel clickField");
+		game.Settle("PlayerFieldPanel");
+		Assert.Equal(" 3-4-3", Text("PlayerFieldPanel/txtSetUp"));
+		Assert.Equal("Varga", Text(Pitch + "5/btnName/Text"));
 	}
 
 	[Fact]
 	public void SpecialistsArePickedThroughTheChooserAndSaved()
 	{
-		Game game = MatchSetup(1);
+		Game game = MatchSetup(2);
 		game.Do("SetupPanel clickSpecialist");
 		game.Settle("SpecialistPanel");
 		game.Run(0.2f);
-		Assert.Equal("", Text("SpecialistPanel/txtComboTop"));
+		Assert.Equal(" Kováč Marek [G]", Text("SpecialistPanel/txtComboTop"));
+		Assert.Equal(" Baláž Martin [M]", Text("SpecialistPanel/txtComboBottom"));
 		Assert.Equal("Captain", Text("SpecialistPanel/imgFieldTop/txtHeadline"));
 		Assert.Equal("Leads the team on the pitch.", Text("SpecialistPanel/imgFieldTop/txtDecription"));
 		Assert.Equal("Match/standard_corner", Sprite("SpecialistPanel/imgFieldBottom"));
@@ -81,17 +86,19 @@ public class LineupTests
 		Assert.Equal(" Horváth Peter [D]", Text("SpecialistPanel/txtComboTop"));
 		game.Do("SpecialistPanel downClick");
 		game.Run(1f);
-		game.Do("PlayerPanel btnPlayer 6");
+		game.Do("PlayerPanel btnPlayer 7");
 		game.Run(0.5f);
-		Assert.Equal(" Baláž Martin [M]", Text("SpecialistPanel/txtComboBottom"));
+		Assert.Equal(" Molnár Lukáš [M]", Text("SpecialistPanel/txtComboBottom"));
 
 		game.Do("SpecialistPanel down");
 		game.Run(0.2f);
 		Assert.Equal("Free kicks", Text("SpecialistPanel/imgFieldTop/txtHeadline"));
+		Assert.Equal(" Novák Pavol [F]", Text("SpecialistPanel/txtComboTop"));
+		Assert.Equal(" Kráľ Adam [F]", Text("SpecialistPanel/txtComboBottom"));
 		Assert.Equal("Match/standard_penalty", Sprite("SpecialistPanel/imgFieldBottom"));
 		game.Do("SpecialistPanel topClick");
 		game.Run(1f);
-		game.Do("PlayerPanel btnPlayer 10");
+		game.Do("PlayerPanel btnPlayer 9");
 		game.Run(0.5f);
 		game.Do("SpecialistPanel up");
 		game.Run(0.2f);
@@ -100,6 +107,6 @@ public class LineupTests
 		game.Do("SpecialistPanel Save");
 		game.Settle("SetupPanel");
 		Assert.Equal("ok_icon", Sprite("SetupPanel/btnSpecialist/imgOK"));
-		Assert.Equal(new[] { 102, 106, 110, 0 }, Server.setups.Find(s => s.account == 1 && s.match == 401).specialists);
+		Assert.Equal(new[] { 102, 107, 109, 111 }, Server.setups.Find(s => s.account == 1 && s.match == 402).specialists);
 	}
 }
