@@ -108,6 +108,11 @@ public static class Server
 		return row;
 	}
 
+	static XElement Row(Dictionary<string, string> texts)
+	{
+		return new XElement("row", texts.Select(t => new XElement(t.Key, t.Value)));
+	}
+
 	static XElement Status(int status) { return Rows(new[] { Row("StatusID", status) }); }
 
 	static string Url(string kind, int id) { return "http://img.game-server.example/" + kind + "/" + id + ".png"; }
@@ -117,12 +122,13 @@ public static class Server
 		string Q(string name) { return query[name].ToString(); }
 		int N(string name) { int.TryParse(Q(name), out int n); return n; }
 		Account account = state.ByDevice(Q("device"));
+		// Query names are matched without case, so this serves MatchID and matchID alike.
 		Match match = state.matches.Find(m => m.id == N("MatchID"));
 		switch (page) {
 		case "labels2.asp":
 			Dictionary<string, string> labels;
 			return state.labels.TryGetValue(Q("language"), out labels)
-				? Rows(new[] { new XElement("row", labels.Select(l => new XElement(l.Key, l.Value))) }) : Rows(null);
+				? Rows(new[] { Row(labels) }) : Rows(null);
 		case "loginv3.asp": return Login(Q("Login"), Q("Password"), Q("device"));
 		case "registrationv4.asp":
 			if (state.accounts.Exists(a => a.login == Q("login"))) return Status(3);
@@ -180,7 +186,7 @@ public static class Server
 		case "tactic.asp":
 			if (account == null || match == null) return Rows(null);
 			int[] tactic = state.Setup(account, match.id).tactic ?? new int[4];
-			XElement options = new XElement("row", state.tactic.Select(t => new XElement(t.Key, t.Value)));
+			XElement options = Row(state.tactic);
 			options.Add(Row("Offensive_selected", tactic[3], "Passing_selected", tactic[1], "Mentality_selected", tactic[2], "Style_selected", tactic[0]).Elements());
 			return Rows(new[] { options });
 		case "tacticsave.asp":
@@ -205,7 +211,7 @@ public static class Server
 		case "specialista.asp":
 			if (account == null || match == null) return Rows(null);
 			int[] chosen = state.Setup(account, match.id).specialists ?? new int[4];
-			XElement specialists = new XElement("row", state.specialist.Select(t => new XElement(t.Key, t.Value)));
+			XElement specialists = Row(state.specialist);
 			for (int i = 0; i < 4; i++) specialists.Add(new XElement("Specialist_" + i + "_selected", chosen[i]));
 			return Rows(new[] { specialists });
 		case "specialistsave.asp":
@@ -213,7 +219,6 @@ public static class Server
 			state.Setup(account, match.id).specialists = new[] { N("CaptainID"), N("CornerID"), N("DirectKickID"), N("PenaltyID") };
 			return Status(1);
 		case "bonus2.asp":
-			match = state.matches.Find(m => m.id == N("matchID"));
 			if (account == null || match == null) return Status(0);
 			if (N("Typ1") == 1) state.Setup(account, match.id).motivation = N("Typ"); else state.Setup(account, match.id).rest = N("Typ");
 			return Status(1);
@@ -236,14 +241,12 @@ public static class Server
 			return Rows(state.matches.Where(m => (m.team1 == N("teamID") || m.team2 == N("teamID")) && state.Minute(m) >= 0 && state.Minute(m) < 90)
 				.Select(m => Row("MatchID", m.id)));
 		case "match_data.asp":
-			match = state.matches.Find(m => m.id == N("matchID"));
 			if (match == null) return Rows(null);
 			int[] status = state.Score(match);
 			Team home = state.Team(match.team1), visitor = state.Team(match.team2);
 			return Rows(new[] { Row("Stadion", home.stadium, "Field", "grass", "TeamName1", home.name, "Dress1", Url("dress", home.id), "Team1ID", home.id,
 				"TeamName2", visitor.name, "Dress2", Url("dress", visitor.id), "Team2ID", visitor.id, "Status", status[1] + ":" + status[2], "Minute", Math.Max(0, state.Minute(match))) });
 		case "match_trace.asp":
-			match = state.matches.Find(m => m.id == N("matchID"));
 			if (match == null) return Rows(null);
 			int minute = Math.Max(0, state.Minute(match));
 			IEnumerable<XElement> events = match.events.Where(e => e.minute <= minute).OrderByDescending(e => e.minute).Select(e => Row("Minute", e.minute, "Text", e.text, "icon", e.icon));
