@@ -104,7 +104,9 @@ public class FreeLeaguePanelScript : MonoBehaviour {
 						print("teams loaded");
 						wwwTeams = null;
 						invokeBlink();
-				} catch(Exception e){}
+				} catch(Exception e){
+					wwwTeams = null;
+				}
 				panel.GetComponent<Panel>().bLoading = false;
 			}
 		}

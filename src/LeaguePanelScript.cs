@@ -108,6 +108,7 @@ public class LeaguePanelScript : MonoBehaviour {
 				transform.FindChild("Headeline_league_table").transform.FindChild("Flag").GetComponent<Image>().overrideSprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
 						
 				} catch(Exception e){
+					wwwLeagues = null;
 				}
 				invokeBlink();
 			}

@@ -166,6 +166,7 @@ public class MessagesPanelScript : MonoBehaviour {
 					XmlNode messages	= xmlDoc.LastChild;
 					
 					count = 0;
+					System.Array.Clear(arrCreated, 0, arrCreated.Length);
 					
 					for(int i=0; i< messages.ChildNodes.Count; i++){
 						count++;
@@ -187,6 +188,7 @@ public class MessagesPanelScript : MonoBehaviour {
 					invokeBlink();
 				}catch(System.Exception ex){
 					wwwMsg = null;
+					panel.GetComponent<Panel>().bLoading = false;
 				}
 			}
 		}
@@ -227,6 +229,7 @@ public class MessagesPanelScript : MonoBehaviour {
 					invokeBlinkAnswer();
 				}catch(System.Exception ex){
 					wwwMsg2 = null;
+					panel.GetComponent<Panel>().bLoading = false;
 				}
 			}
 			

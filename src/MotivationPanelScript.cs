@@ -53,6 +53,7 @@ public class MotivationPanelScript : MonoBehaviour {
 		GameObject.Find("SetupPanel").GetComponent<SetupPanelScript>().setIconsOk();
 
 		if(bSave){
+			saveValueString("motivation" + matchID, val.ToString());
 			wwwSave = null;
 			
 			wwwSave = new WWW("http://api.football-manager.example/action/bonus2.asp?matchID=" + WWW.EscapeURL(matchID) + "&Typ1=1&Typ=" + val +
@@ -69,8 +70,6 @@ public class MotivationPanelScript : MonoBehaviour {
 	}
 	
 	public void clickButton(int index){
-
-		saveValueString("motivation" + matchID, index.ToString());
 
 		panel.GetComponent<Panel>().audio.Play();
 

@@ -155,6 +155,8 @@ public class NextPanel : MonoBehaviour {
 					XmlNode matches	= xmlDoc.LastChild;
 					
 					matchesCount = 0;
+					System.Array.Clear(arrMatchID, 0, arrMatchID.Length);
+					System.Array.Clear(arrTeamName1, 0, arrTeamName1.Length);
 					
 					for(int i=0; i< matches.ChildNodes.Count; i++){
 						XmlNode match = matches.ChildNodes[i];
@@ -165,6 +167,7 @@ public class NextPanel : MonoBehaviour {
 						arrTeam2ID[i] = match["Team2ID"].InnerText;
 						arrTeamName1[i] = match["TeamName1"].InnerText;
 						arrTeamName2[i] = match["TeamName2"].InnerText;
+						arrMatchTypeID[i] = match["MatchTypeID"].InnerText;
 
 						if(match["ok"].InnerText != "0"){
 							arrOK[i] = true;
@@ -179,7 +182,7 @@ public class NextPanel : MonoBehaviour {
 					
 					invokeBlink();
 				}catch(System.Exception ex){
-					
+					wwwMatches = null;
 				}
 				panel.GetComponent<Panel>().bLoading = false;
 			}

@@ -97,10 +97,10 @@ public string language=String.Empty,
 		transform.rotation=Quaternion.Euler(0,90,0);
 		print(SystemInfo.deviceUniqueIdentifier);
 		// An empty stored language means no choice was made yet, so no labels are requested and
-		// the language screen is the target.
+		// the language screen is queued for the setPanels call below.
 		if(PlayerPrefs.GetString("language").ToString()==string.Empty){
 			print("jazyk prazdny");
-			currentPanel ="LanguagePanel";
+			loadingPanel ="LanguagePanel";
 
 		}
 		else{
@@ -255,8 +255,14 @@ public string language=String.Empty,
 				setPanels();
 				}
 				catch{
-					// Clearing the request lets a later refreshLAbels call download again, because
-					// bLoaded is still false.
+					// While the launch screen is still up, the first screen is shown with the
+					// built-in labels. The swap runs while wwwLabels is still set, so it starts no
+					// new request; clearing it afterwards lets a later refreshLAbels call download
+					// again, because bLoaded is still false.
+					if(currentPanel=="LanguagePanel" || currentPanel=="FirstTimePanel"){
+						loadingPanel= "FirstTimePanel";
+						setPanels();
+					}
 					wwwLabels=null;
 				}
 			}
@@ -390,8 +396,7 @@ public string language=String.Empty,
 			}
 			if(currentPanel=="MessagesPanel"){
 				GameObject.Find("MessagesPanel").GetComponent<RectTransform>().transform.localPosition=new Vector2(0,0);
-				// Messages are loaded on the first visit only; bLoadedMessages is also set by the
-				// OnlinePanel branch.
+				// Messages are loaded on the first visit only.
 				if(bLoadedMessages==false){
 					GameObject.Find("MessagesPanel").GetComponent<MessagesPanelScript>().loadMessages();
 					bLoadedMessages=true;
@@ -403,7 +408,6 @@ public string language=String.Empty,
 				{
 					GameObject.Find("OnlinePanel").GetComponent<OnlinePanelScript>().loadMatch();
 				}
-					bLoadedMessages=true;
 				
 			}
 			if(currentPanel=="PlayedPanel"){

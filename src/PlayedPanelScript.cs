@@ -201,15 +201,14 @@ public class PlayedPanelScript : MonoBehaviour {
 						matchesCount = matchesCount + 1;
 					}
 					
-					// Cleared only after a full parse, so an exception leaves wwwMatches set and
-					// the same response is parsed again next frame.
+					// Cleared here and in the catch below, so each response is parsed once.
 					wwwMatches=null;
 					
 					invokeBlink();
 					
 				}  catch (System.Exception) {
 					
-					
+					wwwMatches=null;
 				}
 			}
 		}

@@ -632,7 +632,7 @@ public class PlayerFieldPanelScript : MonoBehaviour {
 		// Scales a horizontal offset laid out for a pitch 470 high to the real height of imgField.
 		// For example, with a height of 470, tx(75) = 75, and with a height of 940, tx(75) = 150.
 		// The result is truncated toward zero.
-		return (int)((val * 470) / this.transform.FindChild ("imgField").GetComponent<RectTransform> ().sizeDelta.y);		
+		return (int)((val * this.transform.FindChild ("imgField").GetComponent<RectTransform> ().sizeDelta.y) / 470);		
 	}
 	
 	private int ty(int val)

@@ -371,14 +371,14 @@ public class PlayerPanelScript : MonoBehaviour {
     }
 
     /// <summary>
-    /// Moves forward one page. The down button stays visible while playerCount / 10 &gt; counted.
+    /// Moves forward one page. The down button stays visible while (playerCount - 1) / 10 &gt; counted.
     /// For example, with 25 players the pages are 0 to 2, and reaching page 2 hides it.
     /// </summary>
     public void down()
     {
         counted++;
         invokeBlink();
-        if (playerCount / 10 > counted)
+        if ((playerCount - 1) / 10 > counted)
         {
             print("bb");
             transform.FindChild("btnDownPlayer").GetComponent<RectTransform>().localPosition = new Vector3(btnPos.x, btnPos.y);

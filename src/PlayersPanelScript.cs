@@ -317,7 +317,7 @@ public class PlayersPanelScript : MonoBehaviour {
         counted++;
         invokeBlink();
 
-        if (playerCount / 10 > counted) {
+        if ((playerCount - 1) / 10 > counted) {
             print("bb");
             transform.FindChild("btnDownPlayers").GetComponent<RectTransform>().localPosition = btnPos;
             transform.FindChild("btnUpPlayers").GetComponent<RectTransform>().localPosition = new Vector3(10000, 40);

@@ -46,6 +46,7 @@ public class RestPanelScript : MonoBehaviour {
         GameObject.Find("SetupPanel").GetComponent<SetupPanelScript>().bRest = true;
         GameObject.Find("SetupPanel").GetComponent<SetupPanelScript>().setIconsOk();
         if (bSave) {
+            saveValueString("rest" + matchID, val.ToString());
             wwwSave = null;
             wwwSave = new WWW("http://game-server.example/action/bonus2.asp?matchID="
                     + matchID + "&Typ1=2&Typ="+val + "&device=" + SystemInfo.deviceUniqueIdentifier);
@@ -57,7 +58,6 @@ public class RestPanelScript : MonoBehaviour {
     }
 
     public void clickButton(int index) {
-        saveValueString("rest" + matchID, index.ToString());
         panel.GetComponent<Panel>().GetComponent<AudioSource>().Play();
         val = index;
         for (int n = 1; n < 6; n++) {

@@ -190,7 +190,8 @@ public class SpecialistPanelScript : MonoBehaviour {
 				
 			}catch(Exception)
 			{
-				// On a parse failure the request stays set and is parsed again on every frame.
+				// On a parse failure the request is dropped too, so the reply is parsed once.
+				wwwSetup = null;
 				wwwSave = null;
 				arrSpecialist[0] = null;
 			}

@@ -70,7 +70,7 @@ public class Star : MonoBehaviour {
 		if (!display) return;
 		if (((panel.transform.rotation.eulerAngles.y != 0) && (panel.transform.rotation.eulerAngles.y != 90))) resetPosition();
 		if (!bIregular)
-			transform.position = transform.position + smer*(new Vector3 (1, 0, 0)) * Time.fixedDeltaTime * 100 * nasobok;
+			transform.position = transform.position + smer*(new Vector3 (1, 0, 0)) * Time.deltaTime * 100 * nasobok;
 		else
 		{
 			// The waypoints are measured from the canvas corner, but localPosition is measured
@@ -79,10 +79,12 @@ public class Star : MonoBehaviour {
 			if(Vector3.Distance (transform.GetComponent<RectTransform>().localPosition, moved) < 0.005f)
 			{
 				indexPoint ++;
+				// Reaching the last waypoint ends the path, also on a canvas too narrow for the star
+				// to pass x 2000 on the way.
+				if (indexPoint == point.Length) display = false;
 			}
 			// The step grows with Time.fixedTime, the time since start, so the path is covered
-			// faster the longer the game runs. Moving past the fifth waypoint at x 5000 ends the
-			// path.
+			// faster the longer the game runs.
 			transform.GetComponent<RectTransform>().localPosition = Vector3.MoveTowards (transform.GetComponent<RectTransform>().localPosition, moved,  Time.fixedTime/50);
 		}
 

@@ -114,6 +114,20 @@ public class TacticPanelScript : MonoBehaviour {
 			clickStyle();
 		}
 	}
+	/// <summary>
+	/// Shows the current page with its chosen option, without changing it.
+	/// </summary>
+	private void setPage(){
+		if(pageIndex==0){
+			setOffensive();
+		}else if(pageIndex==1){
+			setPassing();
+		}else if(pageIndex==2){
+			setMentality();
+		}else if(pageIndex==3){
+			setStyle();
+		}
+	}
 	public void clickStyle(){
 		// The option texts are taken from Panel on every click, replacing the ones parsed from the
 		// server, so the wrap point follows Panel's array length.
@@ -277,31 +291,30 @@ public class TacticPanelScript : MonoBehaviour {
 					wwwSetup = null;
 				}catch(System.Exception){
 					print ("error");
-					comboClick();
+					wwwSetup = null;
 					wwwSave = null;
 					arrOffensive[0] = null;
 					bLoaded = true;
 				}
-				// Runs after both success and failure; it shows the current page, which also moves
-				// its index on by one, then ends by showing the passing page.
+				// Runs after both success and failure; it shows the current page with the option
+				// loaded for it.
 				print ("ok");
-				comboClick();
 				wwwSave = null;
 				bLoaded = true;
 				panel.GetComponent<Panel>().bLoading = false;
-				setPassing();
+				setPage();
 			}
 		}
 	}
 	
 	/// <summary>
-	/// Fades the three texts in again from zero and refreshes the page just selected.
+	/// Fades the three texts in again from zero and shows the page just selected.
 	/// </summary>
 	private void invokeBlink(){
 		transform.FindChild("imgField").FindChild("txtTacticCombo").GetComponent<TransitionScript>().opacity = 0;
 		transform.FindChild("imgField").FindChild("txtDecription").GetComponent<TransitionScript>().opacity = 0;
 		transform.FindChild("imgField").FindChild("txtTacticHeadline").GetComponent<TransitionScript>().opacity = 0;
-		comboClick();
+		setPage();
 		panel.GetComponent<Panel>().audio.Play();
 	}
 	/// <summary>

@@ -30,7 +30,7 @@ public class Transition : MonoBehaviour {
 		row = transform.FindChild("Row").gameObject;
 	}
 	void Update () {
-		if(opacity<1){
+		if(opacity<1 || color[3]<opacity){
 			// Every label takes the colour of this object's own text with only alpha changed.
 			color = new Vector4(color[0],color[1],color[2],opacity);
 			GetComponent<Text>().color = color;
@@ -57,7 +57,7 @@ public class Transition : MonoBehaviour {
 			opacity = 1;
 		}
 		// Removing the component ends the per-frame work and the row colour check.
-		if(opacity>.99f){
+		if(color[3]>.99f){
 			Destroy(transform.GetComponent<Transition>());
 		}
 	}

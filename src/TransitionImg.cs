@@ -11,7 +11,7 @@ public class TransitionImg : MonoBehaviour {
 		color = GetComponent<Image>().color;
 	}
 	void Update () {
-		if(opacity<1){
+		if(opacity<1 || color[3]<opacity){
 			color = new Vector4(color[0],color[1],color[2],opacity);
 			GetComponent<Image>().color = color;
 		}
@@ -21,7 +21,7 @@ public class TransitionImg : MonoBehaviour {
 		if(opacity>1){
 			opacity = 1;
 		}
-		if(opacity>.99f){
+		if(color[3]>.99f){
 			Destroy(GetComponent<TransitionImg>());
 		}
 	}

@@ -26,7 +26,7 @@ public class TransitionPlayed : MonoBehaviour {
 	}
 	void Update () {
 		// All labels and images take this text's colour with only alpha changed.
-		if(opacity<1){
+		if(opacity<1 || color[3]<opacity){
 			color = new Vector4(color[0],color[1],color[2],opacity);
 			GetComponent<Text>().color = color;
 			lblMatch.GetComponent<Text>().color = color;

@@ -3,8 +3,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Fades a roster row's own Text and its child labels and icons to the opacity value, then removes
-/// itself once opacity passes 0.99, so a row that is never faded loses this component on its first
-/// frame.
+/// itself once the alpha it has set passes 0.99, so a row that is never faded loses this component
+/// on its first frame.
 /// </summary>
 public class TransitionPlayers : MonoBehaviour {
     Vector4 color;
@@ -55,8 +55,9 @@ public class TransitionPlayers : MonoBehaviour {
 
     // Update is called once per frame
     void Update() {
-        if (opacity < 1.0f) {
-            // The alpha set here lags one frame behind the increment below.
+        if (opacity < 1.0f || color[3] < opacity) {
+            // The alpha set here lags one frame behind the increment below, so the final 1 is
+            // set on the frame after it.
             color = new Vector4(color[0], color[1], color[2], opacity);
             GetComponent<Text>().color = color;
             lblPlayerName.GetComponent<Text>().color = color;
@@ -80,7 +81,7 @@ public class TransitionPlayers : MonoBehaviour {
         if (opacity > 1.0f) {
             opacity = 1.0f;
         }
-        if (opacity > 0.99f) {
+        if (color[3] > 0.99f) {
             Destroy(transform.GetComponent<TransitionPlayers>());
         }
     }

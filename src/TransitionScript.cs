@@ -14,7 +14,7 @@ public class TransitionScript : MonoBehaviour {
     // Update is called once per frame
     void Update() {
         // Sets only the alpha of this object's own Text; the component stays after the fade ends.
-        if (opacity < 1.0f) {
+        if (opacity < 1.0f || color[3] < opacity) {
             color = new Vector4(color[0], color[1], color[2], opacity);
             GetComponent<Text>().color = color;
         }

@@ -67,6 +67,16 @@ public class LineupTests
 	}
 
 	[Fact]
+	public void OnAHigherPitchThePlayersStandFurtherApart()
+	{
+		Game game = new Game();
+		Find("PlayerFieldPanel/imgField").GetComponent<RectTransform>().sizeDelta = new Vector2(460, 940);
+		game.Run(0.1f);
+		// The forwards of 4-4-2 stand 75 either side of the middle on a pitch 470 high.
+		Assert.Equal(150, Script<PlayerFieldPanelScript>("PlayerFieldPanel").arrSetupPos[0, 9, 0]);
+	}
+
+	[Fact]
 	public void SpecialistsArePickedThroughTheChooserAndSaved()
 	{
 		Game game = MatchSetup(2);
@@ -108,5 +118,14 @@ public class LineupTests
 		game.Settle("SetupPanel");
 		Assert.Equal("ok_icon", Sprite("SetupPanel/btnSpecialist/imgOK"));
 		Assert.Equal(new[] { 102, 107, 109, 111 }, Server.setups.Find(s => s.account == 1 && s.match == 402).specialists);
+
+		// A reply that lacks an element is read once, and the texts fade in once.
+		Server.specialist.Remove("Specialist_desc_3");
+		game.Do("SetupPanel clickSpecialist");
+		game.Settle("SpecialistPanel");
+		game.Run(0.5f);
+		Assert.Null(Script<SpecialistPanelScript>("SpecialistPanel").wwwSetup);
+		Assert.Equal(1, Find("SpecialistPanel/imgFieldTop").GetComponent<Image>().color.a);
+		Assert.Equal(1, Find("SpecialistPanel/imgFieldTop/txtHeadline").GetComponent<Text>().color.a);
 	}
 }

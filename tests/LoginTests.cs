@@ -28,6 +28,15 @@ public class LoginTests
 		game.RunUntil(() => OnScreen("FirstTimePanel"));
 		Assert.Equal("PLAYERS", MainPanel.lblPlayersHome);
 		Assert.Equal("Choice Team", MainPanel.lblChoiceTeam);
+
+		// Labels that fail bring the first-time screen too, here for an account with no team,
+		// whose device login shows no screen of its own.
+		game = new Game("team-less");
+		Server.accounts.Add(new GameServer.Account { id = 9, login = "teamless", password = "x", devices = { "team-less" } });
+		Server.labels["en"].Remove("league");
+		game.Do("LanguagePanel setLanguage en");
+		game.RunUntil(() => OnScreen("FirstTimePanel"));
+		Assert.Equal("PLAYERS", MainPanel.lblPlayersHome);
 	}
 
 	[Fact]

@@ -11,10 +11,14 @@ public class MessagesTests
 	public void MessagesListOpenAndReply()
 	{
 		Game game = AtHome();
+		// The live match first: the messages still load on the first visit.
+		game.Do("MainPanel click OnlinePanel");
+		game.Settle("OnlinePanel");
 		game.Do("MainPanel click MessagesPanel");
 		game.Settle("MessagesPanel");
 		game.Run(1f);
 		Assert.Equal("2026-12-10 09:15", Text(List + "1/lblDat"));
+		Assert.Equal(1, Find(List + "1").GetComponent<UnityEngine.UI.Text>().color.a);
 		Assert.Equal("anna", Text(List + "1/Manager"));
 		Assert.Equal("Would you like to play a friendly?", Text(List + "1/lblMessage"));
 		Assert.Equal("", Text(List + "1/lblReaded"));
@@ -46,5 +50,14 @@ public class MessagesTests
 		Assert.Equal("Gladly, next week?", Text(List + "1/lblMessage"));
 		Assert.Equal("manager", Text(List + "1/Manager"));
 		Assert.Equal("v", Text(List + "2/lblReaded"));
+
+		// Failed replies end the loading.
+		Server.messages = null;
+		game.Do("MessagesPanel backMessages");
+		game.Run(0.5f);
+		Assert.False(MainPanel.bLoading);
+		game.Do("MessagesPanel messagesButton " + List + "1/Button");
+		game.Run(0.5f);
+		Assert.False(MainPanel.bLoading);
 	}
 }

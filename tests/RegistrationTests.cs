@@ -28,6 +28,12 @@ public class RegistrationTests
 		Assert.Equal("Inter Lakeside", Text("FreeLeaguesPanel/Headeline_teams/lblPositionLeague_1/lblTeam"));
 		Assert.Equal("Vihorlat United", Text("FreeLeaguesPanel/Headeline_teams/lblPositionLeague_6/lblTeam"));
 		Assert.Equal("Flags/sk", Sprite("FreeLeaguesPanel/Headeline_teams/lblPositionLeague_1/imgFlag"));
+
+		// A reply that fails is read once.
+		Server.leagues.Clear();
+		game.Do("FreeLeaguesPanel loadTeams");
+		game.Run(0.5f);
+		Assert.Null(Script<FreeLeaguePanelScript>("FreeLeaguesPanel").wwwTeams);
 	}
 
 	[Fact]

@@ -40,6 +40,7 @@ public class ScreenTests
 	public void OnALowScreenTheSwapMovesTheHeaderOffScreen()
 	{
 		Game game = new Game();
+		game.Run(0.5f);
 		UnityEngine.Screen.SetResolution(800, 480, true);
 		game.Do("MainPanel click HomePanel");
 		game.Run(0.5f);
@@ -104,5 +105,24 @@ public class ScreenTests
 		UnityEngine.Screen.SetResolution(1024, 600, true);
 		game.Run(0.1f);
 		Assert.Equal(new Vector2(1024, 600), Find("Background").GetComponent<RectTransform>().sizeDelta);
+	}
+
+	[Fact]
+	public void OnANarrowCanvasTheStarEndsItsCurvedPathAtTheLastWaypointAndFliesAgain()
+	{
+		Game game = new Game();
+		Find("myCanvas").GetComponent<RectTransform>().sizeDelta = new Vector2(800, 480);
+		game.Run(0.1f);
+		Transform star = Find("Star").transform;
+		Vector3 end = Script<Star>("Star").point[4] - new Vector3(400, 240, 0);
+		// Long frames: the curved path speeds up with the time since start, and the coin flip
+		// between the two paths comes up curved within a few flights.
+		bool ended = false;
+		for (int frame = 0; frame < 5000 && !(ended && Vector3.Distance(star.localPosition, end) > 1); frame++) {
+			FrameLoop.Step(1f);
+			ended |= Vector3.Distance(star.localPosition, end) < 0.01f;
+		}
+		Assert.True(ended);
+		Assert.True(Vector3.Distance(star.localPosition, end) > 1);
 	}
 }

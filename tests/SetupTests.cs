@@ -15,6 +15,9 @@ public class SetupTests
 		Assert.Equal("2026-12-20", Text(rows + "1/lblDate"));
 		Assert.Equal("vata", Sprite(rows + "1/imgOK"));
 		Assert.Equal("ok_icon", Sprite(rows + "2/imgOK"));
+		Assert.Equal("vata", Sprite(rows + "1/imgMatchTyp"));
+		Assert.Equal("Match/cup", Sprite(rows + "2/imgMatchTyp"));
+		Assert.Equal("Match/friendly_match", Sprite(rows + "3/imgMatchTyp"));
 		Assert.Equal("", Text(rows + "4/lblMatch"));
 
 		Assert.Equal("2026-12-27 18:00:00 Vihorlat United vs. FC Tatran", Text("SetupPanel/txtMatchHeadline"));
@@ -24,7 +27,21 @@ public class SetupTests
 		Assert.Equal("vata", Sprite("SetupPanel/btnRest/imgOK"));
 		Assert.Equal("ok_icon", Sprite("SetupPanel/btnMoney/imgOK"));
 		Assert.Equal("2", PlayerPrefs.GetString("motivation402"));
+
+		// A shorter list leaves no match of the last one behind.
+		Server.matches.RemoveAll(m => m.id == 403);
+		game.Do("MainPanel click NextPanel");
+		game.Settle("NextPanel");
+		game.Run(1f);
+		Assert.Equal("", Text(rows + "3/lblMatch"));
+		// A list longer than the ten rows is read once.
+		for (int i = 0; i < 9; i++) Server.matches.Add(new GameServer.Match { id = 500 + i, team1 = 1, team2 = 12, kickoff = 40000 + i, date = "2027-02-01 15:00:00" });
+		game.Do("MainPanel click NextPanel");
+		game.Settle("NextPanel");
+		Assert.Null(Script<NextPanel>("NextPanel").wwwMatches);
 	}
+
+	const string Tactic = "TacticPanel/imgField";
 
 	[Fact]
 	public void TacticsPageThroughTheOptionsAndSave()
@@ -33,30 +50,44 @@ public class SetupTests
 		Assert.Equal("vata", Sprite("SetupPanel/btnSetup/imgOK"));
 		game.Do("SetupPanel clickTactic");
 		game.Settle("TacticPanel");
-		Assert.Equal("Passing", Text("TacticPanel/imgField/txtTacticHeadline"));
-		Assert.Equal(" Short passes", Text("TacticPanel/imgField/txtTacticCombo"));
-		Assert.Equal("Match/pass_short", Sprite("TacticPanel/imgField"));
-		Assert.Equal("How the team passes the ball.", Text("TacticPanel/imgField/txtDecription"));
+		Assert.Equal("Attack", Text(Tactic + "/txtTacticHeadline"));
+		Assert.Equal(" Normal tactics", Text(Tactic + "/txtTacticCombo"));
+		Assert.Equal("Match/field_normal", Sprite(Tactic));
+		Assert.Equal("How the team builds its attacks.", Text(Tactic + "/txtDecription"));
 
 		game.Do("TacticPanel down");
-		Assert.Equal(" Long passes", Text("TacticPanel/imgField/txtTacticCombo"));
-		game.Do("TacticPanel down");
-		Assert.Equal("Mentality", Text("TacticPanel/imgField/txtTacticHeadline"));
-		Assert.Equal("Match/mentality_middle_back", Sprite("TacticPanel/imgField"));
-		game.Do("TacticPanel down", "TacticPanel comboClick");
-		Assert.Equal("Style", Text("TacticPanel/imgField/txtTacticHeadline"));
-		Assert.Equal(" Normal", Text("TacticPanel/imgField/txtTacticCombo"));
+		Assert.Equal("Passing", Text(Tactic + "/txtTacticHeadline"));
+		Assert.Equal(" Short passes", Text(Tactic + "/txtTacticCombo"));
+		game.Do("TacticPanel comboClick");
+		Assert.Equal(" Long passes", Text(Tactic + "/txtTacticCombo"));
+		game.Do("TacticPanel down", "TacticPanel down", "TacticPanel comboClick");
+		Assert.Equal("Style", Text(Tactic + "/txtTacticHeadline"));
+		Assert.Equal(" Fair play", Text(Tactic + "/txtTacticCombo"));
 		game.Do("TacticPanel up");
-		Assert.Equal("Mentality", Text("TacticPanel/imgField/txtTacticHeadline"));
-		Assert.Equal(" Normal", Text("TacticPanel/imgField/txtTacticCombo"));
+		Assert.Equal("Mentality", Text(Tactic + "/txtTacticHeadline"));
+		Assert.Equal(" Everyone defends", Text(Tactic + "/txtTacticCombo"));
+		Assert.Equal("Match/mentality_attack_middle_back", Sprite(Tactic));
+		game.Run(0.5f);
+		Assert.Equal(1, Find(Tactic).GetComponent<Image>().color.a);
+		Assert.Equal(1, Find(Tactic + "/txtTacticCombo").GetComponent<Text>().color.a);
 
 		game.Do("TacticPanel save");
 		game.Settle("SetupPanel");
 		Assert.Equal("ok_icon", Sprite("SetupPanel/btnSetup/imgOK"));
-		Assert.Equal(new[] { 2, 1, 2, 1 }, Server.setups.Find(s => s.account == 1 && s.match == 401).tactic);
+		Assert.Equal(new[] { 1, 1, 0, 0 }, Server.setups.Find(s => s.account == 1 && s.match == 401).tactic);
 		game.Do("SetupPanel clickTactic");
 		game.Settle("TacticPanel");
-		Assert.Equal(" Long passes", Text("TacticPanel/imgField/txtTacticCombo"));
+		game.Do("TacticPanel up");
+		Assert.Equal(" Long passes", Text(Tactic + "/txtTacticCombo"));
+
+		// A reply that lacks an element is read once, so a click afterwards stays.
+		Server.tactic.Remove("Description_3");
+		game.Do("SetupPanel clickTactic");
+		game.Settle("TacticPanel");
+		game.Do("TacticPanel comboClick");
+		game.Run(0.2f);
+		Assert.Null(Script<TacticPanelScript>("TacticPanel").wwwSetup);
+		Assert.Equal(" Ball possession", Text(Tactic + "/txtTacticCombo"));
 	}
 
 	[Fact]
@@ -66,6 +97,12 @@ public class SetupTests
 		game.Do("SetupPanel clickMotivation");
 		game.Settle("MotivationPanel");
 		Assert.Equal("Motivation/motivation_4_on_en", Sprite("MotivationPanel/btnMotivation_4"));
+		Assert.True(Find("MotivationPanel/btnMotivation_1").GetComponent<Button>().enabled);
+		// A choice left without saving is not locked.
+		game.Do("MotivationPanel clickButton 4", "MainPanel click SetupPanel");
+		game.Settle("SetupPanel");
+		game.Do("SetupPanel clickMotivation");
+		game.Settle("MotivationPanel");
 		Assert.True(Find("MotivationPanel/btnMotivation_1").GetComponent<Button>().enabled);
 
 		game.Do("MotivationPanel clickButton 3");
@@ -92,6 +129,11 @@ public class SetupTests
 		Assert.Equal("Rest/rest_2_on", Sprite("RestPanel/btnMotivation_2"));
 		Assert.Equal("Choose how the team rests before the match", Text("RestPanel/txtMotivationText"));
 		Assert.Equal("Rest bonuses", Text("RestPanel/lblMotivationPart"));
+		game.Do("RestPanel clickButton 4", "MainPanel click SetupPanel");
+		game.Settle("SetupPanel");
+		game.Do("SetupPanel clickRest");
+		game.Settle("RestPanel");
+		Assert.True(Find("RestPanel/btnMotivation_1").GetComponent<Button>().enabled);
 
 		game.Do("RestPanel clickButton 5");
 		Assert.Equal("Rest/rest_5", Sprite("RestPanel/imgMotivation"));

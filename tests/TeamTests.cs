@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -19,6 +20,7 @@ public class TeamTests
 		game.Run(1f);
 		Assert.Equal("01.", Text(Table + "lblPosition_1"));
 		Assert.Equal("Zbrojovka Port", Text(Table + "lblPosition_1/lblClub"));
+		Assert.Equal(1, Find(Table + "lblPosition_1/lblClub").GetComponent<Text>().color.a);
 		Assert.Equal("10", Text(Table + "lblPosition_1/lblWins"));
 		Assert.Equal("19:23", Text(Table + "lblPosition_1/lblScore"));
 		Assert.Equal("31", Text(Table + "lblPosition_1/lblPoints"));
@@ -39,6 +41,17 @@ public class TeamTests
 		game.Do("LeaguePanel up");
 		game.Run(1f);
 		Assert.Equal("Zbrojovka Port", Text(Table + "lblPosition_1/lblClub"));
+
+		// A reply that fails is read once, off screen as every reply of this panel.
+		Server.leagues.Clear();
+		game.Do("MainPanel click HomePanel", "LeaguePanel loadLeague");
+		game.Settle("HomePanel");
+		Assert.Null(Request<LeaguePanelScript>("LeaguePanel", "wwwLeagues"));
+	}
+
+	static object Request<T>(string path, string field) where T : MonoBehaviour
+	{
+		return typeof(T).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Script<T>(path));
 	}
 
 	[Fact]
@@ -51,6 +64,7 @@ public class TeamTests
 		game.Settle("PlayersPanel");
 		game.Run(2f);
 		Assert.Equal("Kováč Marek", Text(Squad + "1/lblPlayerName"));
+		Assert.Equal(1, Find(Squad + "1/lblPlayerName").GetComponent<Text>().color.a);
 		Assert.Equal("1", Text(Squad + "1/lblPlayerNumber"));
 		Assert.Equal("G", Text(Squad + "1/lblPosition"));
 		Assert.Equal("Flags/sk", Sprite(Squad + "1/imgFlag"));
@@ -92,6 +106,7 @@ public class TeamTests
 		game.Run(1f);
 		const string rows = "PlayedPanel/Headeline_played_matches/lblPosition_";
 		Assert.Equal("FC Tatran vs. Baník East", Text(rows + "1/lblMatch"));
+		Assert.Equal(1, Find(rows + "1/lblMatch").GetComponent<Text>().color.a);
 		Assert.Equal("2026-12-06", Text(rows + "1/lblDate"));
 		Assert.Equal("0:1", Text(rows + "1/lblResult"));
 		Assert.Equal("Match/lost", Sprite(rows + "1/imgWinLost"));
@@ -115,6 +130,11 @@ public class TeamTests
 
 		game.Do("OnlinePanel returnBack");
 		game.Settle("PlayedPanel");
+
+		Server.teams.RemoveAll(t => t.id == 7);
+		game.Do("MainPanel click HomePanel", "PlayedPanel loadMatches");
+		game.Settle("HomePanel");
+		Assert.Null(Request<PlayedPanelScript>("PlayedPanel", "wwwMatches"));
 	}
 
 	[Fact]

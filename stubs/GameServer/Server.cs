@@ -175,7 +175,7 @@ public static class Server
 			return Rows(state.matches.Where(m => (m.team1 == account.teamId || m.team2 == account.teamId) && state.Minute(m) < 0)
 				.OrderBy(m => m.kickoff).Select(m => {
 					Setup s = state.Setup(account, m.id);
-					return MatchRow(m, "ok", s.tactic != null && s.players != null && s.specialists != null ? 1 : 0);
+					return MatchRow(m, "ok", s.tactic != null && s.players != null && s.specialists != null ? 1 : 0, "MatchTypeID", m.type);
 				}));
 		case "matchsetup2.asp":
 			if (account == null || match == null) return Rows(null);
