@@ -76,7 +76,7 @@ public class PlayerFieldPanelScript : MonoBehaviour {
 
 	/// <summary>
 	/// Rebuilds a photo stored in PlayerPrefs as base64 text, with its width and height under the
-	/// same key plus "_w" and "_h". Start lines with "//" the way the file's own comments do.
+	/// same key plus "_w" and "_h".
 	/// </summary>
 	public Texture2D RetriveTexture(string savedImageName)
 	{

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Game;
 
-/// <summary>Jobs 13 and 14: lineup and specialists, with the player chooser.</summary>
+/// <summary>Lineup and specialists, with the player chooser.</summary>
 public class LineupTests
 {
 	const string Pitch = "PlayerFieldPanel/imgField/imgPosition";

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Game;
 
-/// <summary>Jobs 1, 2, 5, 6: choose language, later start, log in, web page.</summary>
+/// <summary>Choose language, later start, log in, web page.</summary>
 public class LoginTests
 {
 	[Fact]

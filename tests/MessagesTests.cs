@@ -1,7 +1,7 @@
 using Xunit;
 using static Game;
 
-/// <summary>Job 10: messages.</summary>
+/// <summary>Messages.</summary>
 public class MessagesTests
 {
 	const string List = "MessagesPanel/Headeline_messages/lbllMessage_";

@@ -1,7 +1,7 @@
 using Xunit;
 using static Game;
 
-/// <summary>Jobs 3 and 4: register, choose a free team.</summary>
+/// <summary>Register, choose a free team.</summary>
 public class RegistrationTests
 {
 	static Game Register(string login)

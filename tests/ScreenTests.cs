@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Game;
 
-/// <summary>Jobs 7, 19, 20, 21: navigation, loading indicator, connection check, decorations.</summary>
+/// <summary>Navigation, loading indicator, connection check, decorations.</summary>
 public class ScreenTests
 {
 	[Fact]

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Game;
 
-/// <summary>Jobs 11, 12, 15, 16: next matches and match setup, tactics, motivation and rest bonuses.</summary>
+/// <summary>Next matches and match setup, tactics, motivation and rest bonuses.</summary>
 public class SetupTests
 {
 	[Fact]

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Game;
 
-/// <summary>Jobs 8, 9, 17, 18: league table, squad, live match, played matches.</summary>
+/// <summary>League table, squad, live match, played matches.</summary>
 public class TeamTests
 {
 	const string Table = "LeaguePanel/Headeline_league_table/";
