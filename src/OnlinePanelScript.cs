@@ -64,8 +64,8 @@ public class OnlinePanelScript : MonoBehaviour
 	
 		line_silver=(Texture2D)Resources.Load("line_silver");
 
-		baseText = base.transform.FindChild("Panel").FindChild("Panel").FindChild("Text1").GetComponent<RectTransform>().localPosition;
-		baseImg = base.transform.FindChild("Panel").FindChild("Panel").FindChild("img1").GetComponent<RectTransform>().localPosition;
+		baseText = transform.FindChild("Panel").FindChild("Panel").FindChild("Text1").GetComponent<RectTransform>().localPosition;
+		baseImg = transform.FindChild("Panel").FindChild("Panel").FindChild("img1").GetComponent<RectTransform>().localPosition;
 	}
 	
 
@@ -153,7 +153,7 @@ public class OnlinePanelScript : MonoBehaviour
 					else
 						imgTexture = (Texture2D)Resources.Load("vata");
 
-					base.transform.FindChild("imgPoint").GetComponent<Image>().overrideSprite = Sprite.Create(imgTexture, new Rect(0f, 0f, imgTexture.width, imgTexture.height), new Vector2(0.5f, 0.5f));
+					transform.FindChild("imgPoint").GetComponent<Image>().overrideSprite = Sprite.Create(imgTexture, new Rect(0f, 0f, imgTexture.width, imgTexture.height), new Vector2(0.5f, 0.5f));
 				}
 			}
 		}
@@ -163,7 +163,7 @@ public class OnlinePanelScript : MonoBehaviour
 		if (arrWWW[0] != null) if (arrWWW[0].progress == 1)
 			{
 						
-				base.transform.FindChild("HomeLogoImg").GetComponent<Image>().overrideSprite = Sprite.Create(arrWWW[0].texture, new Rect(0f, 0f, arrWWW[0].texture.width, arrWWW[0].texture.height), new Vector2(0.5f, 0.5f));
+				transform.FindChild("HomeLogoImg").GetComponent<Image>().overrideSprite = Sprite.Create(arrWWW[0].texture, new Rect(0f, 0f, arrWWW[0].texture.width, arrWWW[0].texture.height), new Vector2(0.5f, 0.5f));
 
 				arrWWW[0] = null;
 			
@@ -171,7 +171,7 @@ public class OnlinePanelScript : MonoBehaviour
 		if (arrWWW[1] != null) if (arrWWW[1].progress == 1)
 			{
 						
-				base.transform.FindChild("VisitorLogoImg").GetComponent<Image>().overrideSprite = Sprite.Create(arrWWW[1].texture, new Rect(0f, 0f, arrWWW[1].texture.width, arrWWW[1].texture.height), new Vector2(0.5f, 0.5f));
+				transform.FindChild("VisitorLogoImg").GetComponent<Image>().overrideSprite = Sprite.Create(arrWWW[1].texture, new Rect(0f, 0f, arrWWW[1].texture.width, arrWWW[1].texture.height), new Vector2(0.5f, 0.5f));
 				
 				arrWWW[1] = null;
 			}
@@ -197,8 +197,8 @@ public class OnlinePanelScript : MonoBehaviour
 						
 						// Each row is reset to its base position before the offset is subtracted,
 						// so repeated refreshes do not accumulate drift.
-						base.transform.FindChild("Panel").FindChild("Panel").FindChild("Text"+radkov).GetComponent<RectTransform>().localPosition = baseText;
-						base.transform.FindChild("Panel").FindChild("Panel").FindChild("img" + radkov).GetComponent<RectTransform>().localPosition = baseImg;
+						transform.FindChild("Panel").FindChild("Panel").FindChild("Text"+radkov).GetComponent<RectTransform>().localPosition = baseText;
+						transform.FindChild("Panel").FindChild("Panel").FindChild("img" + radkov).GetComponent<RectTransform>().localPosition = baseImg;
 
 						try
 						{
@@ -216,23 +216,23 @@ public class OnlinePanelScript : MonoBehaviour
 								imgTexture = (Texture2D)Resources.Load("vata");
 							}
 
-							base.transform.FindChild("Panel").FindChild("Panel").FindChild("img" + radkov).GetComponent<Image>().overrideSprite = Sprite.Create(imgTexture, new Rect(0f, 0f, imgTexture.width, imgTexture.height), new Vector2(0.5f, 0.5f));
+							transform.FindChild("Panel").FindChild("Panel").FindChild("img" + radkov).GetComponent<Image>().overrideSprite = Sprite.Create(imgTexture, new Rect(0f, 0f, imgTexture.width, imgTexture.height), new Vector2(0.5f, 0.5f));
 
 							// Card icons are drawn at half width; every other icon is reset to
 							// full scale because rows are reused between refreshes.
 							if (node["icon"].InnerText == "book_yelow")
 							{
-								base.transform.FindChild("Panel").FindChild("Panel").FindChild("img" + radkov).GetComponent<RectTransform>().localScale = new Vector3(0.5f, 1f, 1f);
+								transform.FindChild("Panel").FindChild("Panel").FindChild("img" + radkov).GetComponent<RectTransform>().localScale = new Vector3(0.5f, 1f, 1f);
 
 							}
 							else if (node["icon"].InnerText == "book_red")
 							{
-								base.transform.FindChild("Panel").FindChild("Panel").FindChild("img" + radkov).GetComponent<RectTransform>().localScale = new Vector3(0.5f, 1f, 1f);
+								transform.FindChild("Panel").FindChild("Panel").FindChild("img" + radkov).GetComponent<RectTransform>().localScale = new Vector3(0.5f, 1f, 1f);
 
 							}
 							else
 							{
-								base.transform.FindChild("Panel").FindChild("Panel").FindChild("img" + radkov).GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
+								transform.FindChild("Panel").FindChild("Panel").FindChild("img" + radkov).GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
 							}
 						}
 						catch (System.Exception error)
@@ -245,7 +245,7 @@ public class OnlinePanelScript : MonoBehaviour
 						// either case.
 						if (cy == 0)
 						{
-							base.transform.FindChild("lblTime").GetComponent<Text>().text = node["Minute"].InnerText;
+							transform.FindChild("lblTime").GetComponent<Text>().text = node["Minute"].InnerText;
 							if (node["Minute"].InnerText == "90")
 							{
 								
@@ -264,28 +264,28 @@ public class OnlinePanelScript : MonoBehaviour
 							
 
 						Vector2 newPos;
-						newPos = base.transform.FindChild("Panel").FindChild("Panel").FindChild("Text" + radkov).GetComponent<RectTransform>().localPosition;
+						newPos = transform.FindChild("Panel").FindChild("Panel").FindChild("Text" + radkov).GetComponent<RectTransform>().localPosition;
 						newPos = newPos - new Vector2(0f, posun);
-						base.transform.FindChild("Panel").FindChild("Panel").FindChild("Text" + radkov).GetComponent<RectTransform>().localPosition = newPos;
+						transform.FindChild("Panel").FindChild("Panel").FindChild("Text" + radkov).GetComponent<RectTransform>().localPosition = newPos;
 
-						newPos = base.transform.FindChild("Panel").FindChild("Panel").FindChild("img" + radkov).GetComponent<RectTransform>().localPosition;
+						newPos = transform.FindChild("Panel").FindChild("Panel").FindChild("img" + radkov).GetComponent<RectTransform>().localPosition;
 						newPos = newPos - new Vector2(0f, posun);
-						base.transform.FindChild("Panel").FindChild("Panel").FindChild("img" + radkov).GetComponent<RectTransform>().localPosition = newPos;
+						transform.FindChild("Panel").FindChild("Panel").FindChild("img" + radkov).GetComponent<RectTransform>().localPosition = newPos;
 
-						base.transform.FindChild("Panel").FindChild("Panel").FindChild("Text" + radkov).GetComponent<Text>().text = node["Minute"].InnerText + "' " + node["Text"].InnerText;
+						transform.FindChild("Panel").FindChild("Panel").FindChild("Text" + radkov).GetComponent<Text>().text = node["Minute"].InnerText + "' " + node["Text"].InnerText;
 
-						base.transform.FindChild("Panel").FindChild("Panel").FindChild("img" + radkov).GetComponent<RectTransform>().localPosition = newPos;
+						transform.FindChild("Panel").FindChild("Panel").FindChild("img" + radkov).GetComponent<RectTransform>().localPosition = newPos;
 
 						// The separator line sits 10 units below the vertical centre of the row's
 						// text, e.g. a 40-high text at y=0 puts the line at y=-30.
-						newPos = base.transform.FindChild("Panel").FindChild("Panel").FindChild("Text" + radkov).GetComponent<RectTransform>().localPosition + new Vector3(0f, -10 - ((base.transform.FindChild("Panel").FindChild("Panel").FindChild("Text" + radkov).GetComponent<RectTransform>().sizeDelta.y) / 2), 0f);
-						base.transform.FindChild("Panel").FindChild("Panel").FindChild("imgLine" + radkov).GetComponent<RectTransform>().localPosition = newPos;
-						base.transform.FindChild("Panel").FindChild("Panel").FindChild("imgLine" + radkov).GetComponent<Image>().overrideSprite = Sprite.Create(line_silver, new Rect(0f, 0f, line_silver.width, line_silver.height), new Vector2(0.5f, 0.5f));
+						newPos = transform.FindChild("Panel").FindChild("Panel").FindChild("Text" + radkov).GetComponent<RectTransform>().localPosition + new Vector3(0f, -10 - ((transform.FindChild("Panel").FindChild("Panel").FindChild("Text" + radkov).GetComponent<RectTransform>().sizeDelta.y) / 2), 0f);
+						transform.FindChild("Panel").FindChild("Panel").FindChild("imgLine" + radkov).GetComponent<RectTransform>().localPosition = newPos;
+						transform.FindChild("Panel").FindChild("Panel").FindChild("imgLine" + radkov).GetComponent<Image>().overrideSprite = Sprite.Create(line_silver, new Rect(0f, 0f, line_silver.width, line_silver.height), new Vector2(0.5f, 0.5f));
 
 						
 						// Next row starts below this one by its height plus 25, e.g. two 40-high
 						// rows make posun 65 then 130.
-						posun = posun + base.transform.FindChild("Panel").FindChild("Panel").FindChild("Text"+radkov).GetComponent<RectTransform>().sizeDelta.y+25;
+						posun = posun + transform.FindChild("Panel").FindChild("Panel").FindChild("Text"+radkov).GetComponent<RectTransform>().sizeDelta.y+25;
 					}
 
 					Texture2D lineIMG;
@@ -298,12 +298,12 @@ public class OnlinePanelScript : MonoBehaviour
 
 						
 
-						base.transform.FindChild("Panel").FindChild("Panel").FindChild("Text"+cy).GetComponent<RectTransform>().localPosition = baseText;
-						base.transform.FindChild("Panel").FindChild("Panel").FindChild("img" + cy).GetComponent<RectTransform>().localPosition = baseImg;
+						transform.FindChild("Panel").FindChild("Panel").FindChild("Text"+cy).GetComponent<RectTransform>().localPosition = baseText;
+						transform.FindChild("Panel").FindChild("Panel").FindChild("img" + cy).GetComponent<RectTransform>().localPosition = baseImg;
 
-						base.transform.FindChild("Panel").FindChild("Panel").FindChild("imgLine" + cy).GetComponent<Image>().overrideSprite = Sprite.Create(lineIMG, new Rect(0f, 0f, lineIMG.width, lineIMG.height), new Vector2(0.5f, 0.5f));
-						base.transform.FindChild("Panel").FindChild("Panel").FindChild("img" + cy).GetComponent<Image>().overrideSprite = Sprite.Create(lineIMG, new Rect(0f, 0f, lineIMG.width, lineIMG.height), new Vector2(0.5f, 0.5f));
-						base.transform.FindChild("Panel").FindChild("Panel").FindChild("Text" + cy).GetComponent<Text>().text = "";
+						transform.FindChild("Panel").FindChild("Panel").FindChild("imgLine" + cy).GetComponent<Image>().overrideSprite = Sprite.Create(lineIMG, new Rect(0f, 0f, lineIMG.width, lineIMG.height), new Vector2(0.5f, 0.5f));
+						transform.FindChild("Panel").FindChild("Panel").FindChild("img" + cy).GetComponent<Image>().overrideSprite = Sprite.Create(lineIMG, new Rect(0f, 0f, lineIMG.width, lineIMG.height), new Vector2(0.5f, 0.5f));
+						transform.FindChild("Panel").FindChild("Panel").FindChild("Text" + cy).GetComponent<Text>().text = "";
 
 					}
 
@@ -350,10 +350,10 @@ public class OnlinePanelScript : MonoBehaviour
 							arrStatus[cy] = node["Status"].InnerText;
 							arrMin[cy] = node["Minute"].InnerText;
 
-							base.transform.FindChild("lblTeamNameHome").GetComponent<Text>().text = arrTeamName1[cy];
-							base.transform.FindChild("lblTeamNameVisitors").GetComponent<Text>().text = arrTeamName2[cy];
-							base.transform.FindChild("lblScore").GetComponent<Text>().text = arrStatus[cy];
-							base.transform.FindChild("lblTime").GetComponent<Text>().text = arrMin[cy];
+							transform.FindChild("lblTeamNameHome").GetComponent<Text>().text = arrTeamName1[cy];
+							transform.FindChild("lblTeamNameVisitors").GetComponent<Text>().text = arrTeamName2[cy];
+							transform.FindChild("lblScore").GetComponent<Text>().text = arrStatus[cy];
+							transform.FindChild("lblTime").GetComponent<Text>().text = arrMin[cy];
 
 							// Starting new downloads replaces any still pending in these slots.
 							arrWWW[0] = new WWW(arrDress1[cy]);
