@@ -95,10 +95,10 @@ public class FreeLeaguePanelScript : MonoBehaviour {
 					matchesCount = 0;
 					for (int i = 0; i < myNode.ChildNodes.Count; i++) {
 						XmlNode n = myNode.ChildNodes[i];
-						arrLeague[i] = n["League"].InnerText.ToString();
-						arrCountry[i] = n["Country"].InnerText.ToString();
-						arrTeamID[i] = n["TeamID"].InnerText.ToString();
-						arrTeam[i] = n["TeamName"].InnerText.ToString();
+						arrLeague[i] = n["League"].InnerText;
+						arrCountry[i] = n["Country"].InnerText;
+						arrTeamID[i] = n["TeamID"].InnerText;
+						arrTeam[i] = n["TeamName"].InnerText;
 					}
 
 						print("teams loaded");

@@ -86,21 +86,21 @@ public class LeaguePanelScript : MonoBehaviour {
 				for (int i = 0; i < myNode.ChildNodes.Count; i++) {
 					XmlNode n = myNode.ChildNodes[i];
 						try {
-						arrCountry[i] = n["Country"].InnerText.ToString();
-						arrLeague[i] = n["League"].InnerText.ToString();
-						arrLeagueID[i] = n["LeagueID"].InnerText.ToString();
-						arrPosition[i] = n["Position"].InnerText.ToString();
-						arrTeamID[i] = n["TeamID"].InnerText.ToString();
-						arrTeamName[i] = n["TeamName"].InnerText.ToString();
-						arrMatches[i] = n["Matches"].InnerText.ToString();
-						arrWin[i] = n["Win"].InnerText.ToString();
-						arrDrew[i] = n["Drew"].InnerText.ToString();
-						arrLost[i] = n["Lost"].InnerText.ToString();
-						arrGoal_1[i] = n["Goal_1"].InnerText.ToString();
-						arrGoal_2[i] = n["Goal_2"].InnerText.ToString();
-						arrPoints[i] = n["Points"].InnerText.ToString();
-						arrLeaguePosition[i] = n["LeaguePosition"].InnerText.ToString();
-						arrpkid[i] = n["pkid"].InnerText.ToString();
+						arrCountry[i] = n["Country"].InnerText;
+						arrLeague[i] = n["League"].InnerText;
+						arrLeagueID[i] = n["LeagueID"].InnerText;
+						arrPosition[i] = n["Position"].InnerText;
+						arrTeamID[i] = n["TeamID"].InnerText;
+						arrTeamName[i] = n["TeamName"].InnerText;
+						arrMatches[i] = n["Matches"].InnerText;
+						arrWin[i] = n["Win"].InnerText;
+						arrDrew[i] = n["Drew"].InnerText;
+						arrLost[i] = n["Lost"].InnerText;
+						arrGoal_1[i] = n["Goal_1"].InnerText;
+						arrGoal_2[i] = n["Goal_2"].InnerText;
+						arrPoints[i] = n["Points"].InnerText;
+						arrLeaguePosition[i] = n["LeaguePosition"].InnerText;
+						arrpkid[i] = n["pkid"].InnerText;
 					} catch (Exception e){}
 				}
 				wwwLeagues = null;
@@ -128,7 +128,7 @@ public class LeaguePanelScript : MonoBehaviour {
 	
 		GameObject obj1 = transform.FindChild("Headeline_league_table").FindChild("lblPosition_" + loop).gameObject;
 		if(obj1 != null) {
-			string pos = arrPosition[loop-1+10*counted].ToString();
+			string pos = arrPosition[loop-1+10*counted];
 			if(pos.Length == 1){
 				obj1.GetComponent<Text>().text = "0" + arrPosition[loop-1+10*counted] + ".";
 			} else {

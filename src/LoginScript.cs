@@ -75,7 +75,7 @@ public class LoginScript : MonoBehaviour {
 				XmlNode n = myNode.ChildNodes[i];
 				
 				int v = 0;
-				int.TryParse(n["StatusID"].InnerText.ToString(), out v);
+				int.TryParse(n["StatusID"].InnerText, out v);
 				print("status " + v);
 				if(v == 1){
 					if(login!=string.Empty){
@@ -102,7 +102,7 @@ public class LoginScript : MonoBehaviour {
 					panel.GetComponent<Panel>().nextMatch = n["NextMatch"].InnerText;
 					panel.GetComponent<Panel>().urlLogo = n["UrlLogo"].InnerText;
 					panel.GetComponent<Panel>().cash = n["Cash"].InnerText ;
-					int.TryParse(n["TeamID"].InnerText.ToString(), out panel.GetComponent<Panel>().teamID);
+					int.TryParse(n["TeamID"].InnerText, out panel.GetComponent<Panel>().teamID);
 					if(n["TeamID"].InnerText != string.Empty && n["TeamID"].InnerText != "0"){
 						panel.GetComponent<Panel>().click(homePanel.gameObject);
 						panel.GetComponent<Panel>().teaInfoRefresh();

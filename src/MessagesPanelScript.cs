@@ -88,10 +88,10 @@ public class MessagesPanelScript : MonoBehaviour {
 		                     + "&ToMessageID=" + WWW.EscapeURL(toMessageID) 
 		                     + "&device=" + WWW.EscapeURL(SystemInfo.deviceUniqueIdentifier)
 		                     + "&Message=" + WWW.EscapeURL(msg));
-		print(("http://api.football-manager.example/action/messageSend.asp?ToUserID=" + WWW.EscapeURL(toUserID)
+		print("http://api.football-manager.example/action/messageSend.asp?ToUserID=" + WWW.EscapeURL(toUserID)
 		       + "&ToMessageID=" + WWW.EscapeURL(toMessageID) 
 		       + "&device=" + WWW.EscapeURL(SystemInfo.deviceUniqueIdentifier)
-		       + "&Message=" + WWW.EscapeURL(msg)));
+		       + "&Message=" + WWW.EscapeURL(msg));
 		
 		loadMessages();
 	}
@@ -274,25 +274,25 @@ public class MessagesPanelScript : MonoBehaviour {
 
 		print("message " + loop);
 		if(arrCreated[loop-1] != null && arrCreated[loop-1] != ""){
-			go.transform.FindChild("lblDat").GetComponent<UnityEngine.UI.Text>().text = arrCreated[loop-1];
-			go.transform.FindChild("Manager").GetComponent<UnityEngine.UI.Text>().text = arrFromNick[loop-1];
-			go.transform.FindChild("lblMessage").GetComponent<UnityEngine.UI.Text>().text = arrMessage[loop-1];
+			go.transform.FindChild("lblDat").GetComponent<Text>().text = arrCreated[loop-1];
+			go.transform.FindChild("Manager").GetComponent<Text>().text = arrFromNick[loop-1];
+			go.transform.FindChild("lblMessage").GetComponent<Text>().text = arrMessage[loop-1];
 			
 			if(arrOpened[loop-1] == "1"){
-				go.transform.FindChild("lblReaded").GetComponent<UnityEngine.UI.Text>().text = "v";
+				go.transform.FindChild("lblReaded").GetComponent<Text>().text = "v";
 			}else{
-				go.transform.FindChild("lblReaded").GetComponent<UnityEngine.UI.Text>().text = "";
+				go.transform.FindChild("lblReaded").GetComponent<Text>().text = "";
 			}
 			
-			go.transform.FindChild("Button").FindChild("Text").GetComponent<UnityEngine.UI.Text>().text = arrMessageID[loop-1];
+			go.transform.FindChild("Button").FindChild("Text").GetComponent<Text>().text = arrMessageID[loop-1];
 		}else{
-			go.transform.FindChild("lblDat").GetComponent<UnityEngine.UI.Text>().text = "";
-			go.transform.FindChild("Manager").GetComponent<UnityEngine.UI.Text>().text = "";
-			go.transform.FindChild("lblMessage").GetComponent<UnityEngine.UI.Text>().text = "";
+			go.transform.FindChild("lblDat").GetComponent<Text>().text = "";
+			go.transform.FindChild("Manager").GetComponent<Text>().text = "";
+			go.transform.FindChild("lblMessage").GetComponent<Text>().text = "";
 			
-			go.transform.FindChild("lblReaded").GetComponent<UnityEngine.UI.Text>().text = "";
+			go.transform.FindChild("lblReaded").GetComponent<Text>().text = "";
 
-			go.transform.FindChild("Button").FindChild("Text").GetComponent<UnityEngine.UI.Text>().text = "";
+			go.transform.FindChild("Button").FindChild("Text").GetComponent<Text>().text = "";
 		}
 		
 		go.GetComponent<TransitionScript>().opacity = 0;

@@ -102,30 +102,30 @@ public class NextPanel : MonoBehaviour {
 		
 		if(go != null){
 			if(arrTeamName1[loop-1] != null){
-				go.transform.FindChild("lblMatch").GetComponent<UnityEngine.UI.Text>().text = arrTeamName1[loop-1] + " vs. " +
+				go.transform.FindChild("lblMatch").GetComponent<Text>().text = arrTeamName1[loop-1] + " vs. " +
 					arrTeamName2[loop-1];
-				go.transform.FindChild("lblDate").GetComponent<UnityEngine.UI.Text>().text = arrDate[loop-1].ToString().Substring(0, 10);
+				go.transform.FindChild("lblDate").GetComponent<Text>().text = arrDate[loop-1].Substring(0, 10);
 				
 				if(arrOK[loop-1]){
-					go.transform.FindChild("imgOK").GetComponent<UnityEngine.UI.Image>().overrideSprite = ok_icon;
+					go.transform.FindChild("imgOK").GetComponent<Image>().overrideSprite = ok_icon;
 				}else{
-					go.transform.FindChild("imgOK").GetComponent<UnityEngine.UI.Image>().overrideSprite = vata;
+					go.transform.FindChild("imgOK").GetComponent<Image>().overrideSprite = vata;
 				}
 				
 				if(arrMatchTypeID[loop-1] == "2"){
-					go.transform.FindChild("imgMatchTyp").GetComponent<UnityEngine.UI.Image>().overrideSprite = friendly;
+					go.transform.FindChild("imgMatchTyp").GetComponent<Image>().overrideSprite = friendly;
 				}else if(arrMatchTypeID[loop-1] == "3"){
-					go.transform.FindChild("imgMatchTyp").GetComponent<UnityEngine.UI.Image>().overrideSprite = cup;
+					go.transform.FindChild("imgMatchTyp").GetComponent<Image>().overrideSprite = cup;
 				}else{
-					go.transform.FindChild("imgMatchTyp").GetComponent<UnityEngine.UI.Image>().overrideSprite = vata;
+					go.transform.FindChild("imgMatchTyp").GetComponent<Image>().overrideSprite = vata;
 				}
 			}else{
-				go.transform.FindChild("lblMatch").GetComponent<UnityEngine.UI.Text>().text = "";
-				go.transform.FindChild("lblDate").GetComponent<UnityEngine.UI.Text>().text = "";
+				go.transform.FindChild("lblMatch").GetComponent<Text>().text = "";
+				go.transform.FindChild("lblDate").GetComponent<Text>().text = "";
 				
-				go.transform.FindChild("imgOK").GetComponent<UnityEngine.UI.Image>().overrideSprite = vata;
+				go.transform.FindChild("imgOK").GetComponent<Image>().overrideSprite = vata;
 				
-				go.transform.FindChild("imgMatchTyp").GetComponent<UnityEngine.UI.Image>().overrideSprite = vata;
+				go.transform.FindChild("imgMatchTyp").GetComponent<Image>().overrideSprite = vata;
 			}
 			
 			loop++;

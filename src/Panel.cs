@@ -98,7 +98,7 @@ public string language=String.Empty,
 		print(SystemInfo.deviceUniqueIdentifier);
 		// An empty stored language means no choice was made yet, so no labels are requested and
 		// the language screen is queued for the setPanels call below.
-		if(PlayerPrefs.GetString("language").ToString()==string.Empty){
+		if(PlayerPrefs.GetString("language")==string.Empty){
 			print("jazyk prazdny");
 			loadingPanel ="LanguagePanel";
 

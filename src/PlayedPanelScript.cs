@@ -119,7 +119,7 @@ public class PlayedPanelScript : MonoBehaviour {
 				obj.transform.FindChild("lblMatch").GetComponent<Text>().text = arrTeamName1[loop-1]+" vs. "+arrTeamName2[loop-1];
 				// Only the first ten characters of the date are shown; a shorter string throws
 				// here.
-				obj.transform.FindChild("lblDate").GetComponent<Text>().text = arrDate[loop-1].ToString().Substring(0,10);
+				obj.transform.FindChild("lblDate").GetComponent<Text>().text = arrDate[loop-1].Substring(0,10);
 				obj.transform.FindChild("lblResult").GetComponent<Text>().text = arrResult[loop-1];
 
 				// State 0 is drawn as a draw, 1 as a win, 2 as a loss; any other value keeps the

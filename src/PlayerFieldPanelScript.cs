@@ -230,7 +230,7 @@ public class PlayerFieldPanelScript : MonoBehaviour {
 	/// </summary>
 	public void changeSubstitute(string index)
 	{
-		changeIndex=index.ToString();
+		changeIndex=index;
 		clickGO = null;
 		if (index == "cmbSubstitute_1") 
 		{

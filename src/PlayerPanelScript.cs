@@ -203,7 +203,7 @@ public class PlayerPanelScript : MonoBehaviour {
     public Sprite getFlag(string state)
     {
         state = state.ToLower();
-        var nspriteLeg = (Texture2D)Resources.Load("Flags/" + state.ToLower());
+        var nspriteLeg = (Texture2D)Resources.Load("Flags/" + state);
         return Sprite.Create(nspriteLeg, new Rect(0, 0, nspriteLeg.width, nspriteLeg.height), new Vector2(0.5f, 0.5f));
     }
 
@@ -339,7 +339,7 @@ public class PlayerPanelScript : MonoBehaviour {
         // leaves loop at 1 for the next batch.
         for (int i = 1; i < 11; i++)
         {
-            Invoke("blink", (float)((float)i/(float)20));
+            Invoke("blink", (float)i/20);
         }
         // Runs at once, before any scheduled blink has fired.
         refreshLabels();

@@ -205,7 +205,7 @@ public class PlayersPanelScript : MonoBehaviour {
         if (state == null)
             return null;
         state = state.ToLower();
-        Texture2D texture = (Texture2D)Resources.Load("Flags/" + state.ToLower());
+        Texture2D texture = (Texture2D)Resources.Load("Flags/" + state);
         return Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
     }
 

@@ -90,7 +90,7 @@ public class RegistrationPanelScript : MonoBehaviour {
                 for (int n = 0; n < xns.ChildNodes.Count; n++) {
                     XmlNode node = xns.ChildNodes[n];
                     int iVal = 0;
-                    int.TryParse(node["StatusID"].InnerText.ToString(), out iVal);
+                    int.TryParse(node["StatusID"].InnerText, out iVal);
                     if (iVal == 1) {
                         print("Registration ok");
                         panel.GetComponent<Panel>().click(GameObject.Find("FreeLeaguesPanel").gameObject);

@@ -169,19 +169,19 @@ public class SpecialistPanelScript : MonoBehaviour {
 				arrDescription[0] = node["Specialist_desc_0"].InnerText;
 				// A selected value that is not a number becomes 0. getPlayerName shows an empty
 				// string for an id that has no match.
-				Int32.TryParse( node["Specialist_0_selected"].InnerText.ToString(), out indexSpecialists[0]); // Captain
+				Int32.TryParse( node["Specialist_0_selected"].InnerText, out indexSpecialists[0]); // Captain
 				
 				arrSpecialist[1] = node["Specialist_headline_1"].InnerText;
 				arrDescription[1] = node["Specialist_desc_1"].InnerText;
-				Int32.TryParse(node["Specialist_1_selected"].InnerText.ToString(), out indexSpecialists[1]); // corner
+				Int32.TryParse(node["Specialist_1_selected"].InnerText, out indexSpecialists[1]); // corner
 				
 				arrSpecialist[2] = node["Specialist_headline_2"].InnerText;
 				arrDescription[2] = node["Specialist_desc_2"].InnerText;
-				Int32.TryParse(node["Specialist_2_selected"].InnerText.ToString(), out indexSpecialists[2]); // directkick
+				Int32.TryParse(node["Specialist_2_selected"].InnerText, out indexSpecialists[2]); // directkick
 				
 				arrSpecialist[3] = node["Specialist_headline_3"].InnerText;
 				arrDescription[3] = node["Specialist_desc_3"].InnerText;
-				Int32.TryParse(node["Specialist_3_selected"].InnerText.ToString(), out indexSpecialists[3]); // penalty
+				Int32.TryParse(node["Specialist_3_selected"].InnerText, out indexSpecialists[3]); // penalty
 	
 				wwwSetup = null;
 				print ("parse flag");

@@ -48,45 +48,45 @@ public class TacticPanelScript : MonoBehaviour {
 		// the option order the server sends, since the same index picks both text and picture.
 		var temObj = (Texture2D)Resources.Load("Match/field_normal");
 		
-		arrOffensiveImg[0] = Sprite.Create((Texture2D)temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
+		arrOffensiveImg[0] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
 		temObj = (Texture2D)Resources.Load("Match/field_counterattack");
-		arrOffensiveImg[1] = Sprite.Create((Texture2D)temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
+		arrOffensiveImg[1] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
 		temObj = (Texture2D)Resources.Load("Match/field_pressing");
-		arrOffensiveImg[2] = Sprite.Create((Texture2D)temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
+		arrOffensiveImg[2] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
 		temObj = (Texture2D)Resources.Load("Match/field_middle");
-		arrOffensiveImg[3] = Sprite.Create((Texture2D)temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
+		arrOffensiveImg[3] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
 		temObj = (Texture2D)Resources.Load("Match/field_wing");
-		arrOffensiveImg[4] = Sprite.Create((Texture2D)temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
+		arrOffensiveImg[4] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
 		
 		temObj = (Texture2D)Resources.Load("Match/pass_short");
-		arrPassingImg[0] = Sprite.Create((Texture2D)temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
+		arrPassingImg[0] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
 		temObj = (Texture2D)Resources.Load("Match/pass_long");
-		arrPassingImg[1] = Sprite.Create((Texture2D)temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
+		arrPassingImg[1] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
 		temObj = (Texture2D)Resources.Load("Match/pass_keep");
-		arrPassingImg[2] = Sprite.Create((Texture2D)temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
+		arrPassingImg[2] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
 		
 		temObj = (Texture2D)Resources.Load("Match/mentality_attack_middle_back");
-		arrMentalityImg[0] = Sprite.Create((Texture2D)temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
+		arrMentalityImg[0] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
 		temObj = (Texture2D)Resources.Load("Match/mentality_middle_back");
-		arrMentalityImg[1] = Sprite.Create((Texture2D)temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
+		arrMentalityImg[1] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
 		temObj = (Texture2D)Resources.Load("Match/mentality_nornal");
-		arrMentalityImg[2] = Sprite.Create((Texture2D)temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
+		arrMentalityImg[2] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
 		temObj = (Texture2D)Resources.Load("Match/mentality_middle_to_attack");
-		arrMentalityImg[3] = Sprite.Create((Texture2D)temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
+		arrMentalityImg[3] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
 		temObj = (Texture2D)Resources.Load("Match/mentality_counter_attack");
-		arrMentalityImg[4] = Sprite.Create((Texture2D)temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
+		arrMentalityImg[4] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
 		
 		
 		temObj = (Texture2D)Resources.Load("Match/style_1");
-		arrStyleImg[0] = Sprite.Create((Texture2D)temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
+		arrStyleImg[0] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
 		temObj = (Texture2D)Resources.Load("Match/style_2");
-		arrStyleImg[1] = Sprite.Create((Texture2D)temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
+		arrStyleImg[1] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
 		temObj = (Texture2D)Resources.Load("Match/style_3");
-		arrStyleImg[2] = Sprite.Create((Texture2D)temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
+		arrStyleImg[2] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
 		temObj = (Texture2D)Resources.Load("Match/style_4");
-		arrStyleImg[3] = Sprite.Create((Texture2D)temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
+		arrStyleImg[3] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
 		temObj = (Texture2D)Resources.Load("Match/style_5");
-		arrStyleImg[4] = Sprite.Create((Texture2D)temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
+		arrStyleImg[4] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
 	}
 	
 	public void save(){
@@ -250,7 +250,7 @@ public class TacticPanelScript : MonoBehaviour {
 			// runs only once per load.
 			if(wwwSetup.progress==1){
 				try{
-					XmlDocument xmlMatch = new System.Xml.XmlDocument();
+					XmlDocument xmlMatch = new XmlDocument();
 					xmlMatch.LoadXml(wwwSetup.text);
 					// Expects the options as named elements under the first child of the
 					// document's last node.
@@ -263,26 +263,26 @@ public class TacticPanelScript : MonoBehaviour {
 					arrOffensive[3] = childNode["Offensive_3"].InnerText;
 					arrOffensive[4] = childNode["Offensive_4"].InnerText;
 					// If a selected value is not a number, TryParse sets the index to 0.
-					int.TryParse(childNode["Offensive_selected"].InnerText.ToString(),out indexOffensive);
+					int.TryParse(childNode["Offensive_selected"].InnerText,out indexOffensive);
 					
 					arrPassing[0] = childNode["Passing_0"].InnerText;
 					arrPassing[1] = childNode["Passing_1"].InnerText;
 					arrPassing[2] = childNode["Passing_2"].InnerText;
-					int.TryParse(childNode["Passing_selected"].InnerText.ToString(),out indexPassing);
+					int.TryParse(childNode["Passing_selected"].InnerText,out indexPassing);
 					
 					arrMentality[0] = childNode["Mentality_0"].InnerText;
 					arrMentality[1] = childNode["Mentality_1"].InnerText;
 					arrMentality[2] = childNode["Mentality_2"].InnerText;
 					arrMentality[3] = childNode["Mentality_3"].InnerText;
 					arrMentality[4] = childNode["Mentality_4"].InnerText;
-					int.TryParse(childNode["Mentality_selected"].InnerText.ToString(),out indexMentality);
+					int.TryParse(childNode["Mentality_selected"].InnerText,out indexMentality);
 					
 					arrStyle[0] = childNode["Style_0"].InnerText;
 					arrStyle[1] = childNode["Style_1"].InnerText;
 					arrStyle[2] = childNode["Style_2"].InnerText;
 					arrStyle[3] = childNode["Style_3"].InnerText;
 					arrStyle[4] = childNode["Style_4"].InnerText;
-					int.TryParse(childNode["Style_selected"].InnerText.ToString(),out indexStyle);
+					int.TryParse(childNode["Style_selected"].InnerText,out indexStyle);
 					
 					arrDescription[0] = childNode["Description_0"].InnerText;
 					arrDescription[1] = childNode["Description_1"].InnerText;
