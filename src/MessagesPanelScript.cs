@@ -306,8 +306,7 @@ public class MessagesPanelScript : MonoBehaviour {
 	
 	public void invokeBlink(){
 		for(int i=1;i< 11; i++){
-			float t = (i / 20.0f);
-			Invoke("blink", t );  
+			Invoke("blink", i / 20.0f);
 		}
 		
 		refreshLabels();

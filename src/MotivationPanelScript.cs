@@ -94,9 +94,7 @@ public class MotivationPanelScript : MonoBehaviour {
 	}
 	
 	string readValueString(string param){
-		string val = PlayerPrefs.GetString(param);
-		
-		return val;
+		return PlayerPrefs.GetString(param);
 	}
 	
 	void saveValueString(string param, string val){

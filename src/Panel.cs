@@ -282,9 +282,7 @@ public string language=String.Empty,
 		// are 0.05, 20.05, ..., 100.05; 100.05 is past 88 and below 180, so the view snaps to 270
 		// and the panels swap while the view is edge-on. It then runs 290 to 350, and 350 is
 		// within 21 of 360, so it snaps back to 0 and stops.
-		Quaternion quat = transform.rotation;
-		Vector3 vector3 = quat.eulerAngles;
-		if(vector3.y!=0){
+		if(transform.rotation.eulerAngles.y!=0){
 			transform.rotation = Quaternion.Euler (0, transform.rotation.eulerAngles.y+20f, 0);
 			// The 2-degree margin and the 180 limit keep this snap to a single frame per slide;
 			// after the jump to 270 the condition is false.

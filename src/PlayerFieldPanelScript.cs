@@ -565,12 +565,10 @@ public class PlayerFieldPanelScript : MonoBehaviour {
 												arrcmbSubstitute2 [e] = card ["cmbSubstitute"].InnerText;
 												table = card ["setup"].InnerText;
 												int def = 0;
-												int mid = 0;
 												// A PositionID that is not a number, or is zero,
-												// parses to 0 and places nothing on the pitch. The
-												// mid check is always true because mid stays 0.
+												// parses to 0 and places nothing on the pitch.
 												int.TryParse (arrPositionID2 [e], out def);
-												if (def > 0 && mid == 0) {			
+												if (def > 0) {			
 														setPositionPlayer (def, arrPlayerID2 [e]);
 												}
 												if (arrcmbSubstitute2 [e] != null && arrcmbSubstitute2 [e] != string.Empty) {		
@@ -596,8 +594,6 @@ public class PlayerFieldPanelScript : MonoBehaviour {
 
 			if(wwwSavePlayer != null)
 			{
-				if(wwwSavePlayer.progress>0.999f)
-				{}
 				// After a save completes, all request handles are dropped and the first loaded ID
 				// is cleared, so the next loadPlayers starts a new download.
 				if(wwwSavePlayer.progress==1)
@@ -654,14 +650,6 @@ public class PlayerFieldPanelScript : MonoBehaviour {
 	private void naplnSetup()
 	{
 		int add = 0; //add na stred vertikalne <-400,0>
-
-		//prazdny hrac
-		Vector2 position = arrSetupVec [0]; 
-		position = new Vector2 (0, 0);
-		
-		
-		Vector2 cur = arrCurVec [0]; 
-		cur = new Vector2 (0, 0);
 
 
 

@@ -287,7 +287,7 @@ public class PlayersPanelScript : MonoBehaviour {
 
     public void invokeBlink() {
         for (int i = 1; i < 11; i++) {
-            Invoke("blink", i / 20f); ;
+            Invoke("blink", i / 20f);
         }
         refreshLabels();
     }

@@ -73,8 +73,7 @@ public class RestPanelScript : MonoBehaviour {
     }
 
     string readValueString(string param) {
-        string temp = PlayerPrefs.GetString(param);
-        return temp;
+        return PlayerPrefs.GetString(param);
     }
 
     void saveValueString(string param, string val) {
