@@ -54,11 +54,11 @@ public class FreeLeaguePanelScript : MonoBehaviour {
 		if(transform.FindChild("Headeline_teams")==null){
 			return;
 		}
-		GameObject obj1 = transform.FindChild("Headeline_teams").FindChild("lblPositionLeague_" + loop).gameObject;
-		if(obj1 != null) {
-			obj1.transform.FindChild("lblLeague").GetComponent<Text>().text = arrLeague[loop-1];
-			obj1.transform.FindChild("lblTeam").GetComponent<Text>().text = arrTeam[loop-1];
-			obj1.transform.FindChild("imgFlag").GetComponent<Image>().overrideSprite = GameObject.Find("PlayersPanel").GetComponent<PlayersPanelScript>().getFlag(arrCountry[loop-1]);
+		GameObject row = transform.FindChild("Headeline_teams").FindChild("lblPositionLeague_" + loop).gameObject;
+		if(row != null) {
+			row.transform.FindChild("lblLeague").GetComponent<Text>().text = arrLeague[loop-1];
+			row.transform.FindChild("lblTeam").GetComponent<Text>().text = arrTeam[loop-1];
+			row.transform.FindChild("imgFlag").GetComponent<Image>().overrideSprite = GameObject.Find("PlayersPanel").GetComponent<PlayersPanelScript>().getFlag(arrCountry[loop-1]);
 			loop ++;
 			if(loop > 10) {
 				loop = 1;

@@ -27,14 +27,14 @@ public class LeaguePanelScript : MonoBehaviour {
 	public bool bLoaded;
 	private int counted;
 
-	private Sprite some, up1, up2;
+	private Sprite trendSame, trendUp, trendDown;
 
 	// Use this for initialization
 	void Start () {
 		panel = GameObject.Find("MainPanel").gameObject;
-		Texture2D tex = Resources.Load ("Trend/same") as Texture2D;		some = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
-		tex = Resources.Load ("Trend/up2") as Texture2D;					up1 = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
-		tex = Resources.Load ("Trend/down2") as Texture2D;					up2 = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
+		Texture2D tex = Resources.Load ("Trend/same") as Texture2D;		trendSame = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
+		tex = Resources.Load ("Trend/up2") as Texture2D;					trendUp = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
+		tex = Resources.Load ("Trend/down2") as Texture2D;					trendDown = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
 	}
 	
 	public void refreshLabels(){
@@ -126,38 +126,38 @@ public class LeaguePanelScript : MonoBehaviour {
 			return;
 		}
 	
-		GameObject obj1 = transform.FindChild("Headeline_league_table").FindChild("lblPosition_" + loop).gameObject;
-		if(obj1 != null) {
+		GameObject row = transform.FindChild("Headeline_league_table").FindChild("lblPosition_" + loop).gameObject;
+		if(row != null) {
 			string pos = arrPosition[loop-1+10*counted];
 			if(pos.Length == 1){
-				obj1.GetComponent<Text>().text = "0" + arrPosition[loop-1+10*counted] + ".";
+				row.GetComponent<Text>().text = "0" + arrPosition[loop-1+10*counted] + ".";
 			} else {
-				obj1.GetComponent<Text>().text = arrPosition[loop-1+10*counted] + ".";
+				row.GetComponent<Text>().text = arrPosition[loop-1+10*counted] + ".";
 			}
-			obj1.transform.FindChild("lblClub").GetComponent<Text>().text			= arrTeamName[loop-1+10*counted];
-			obj1.transform.FindChild("lblMatches").GetComponent<Text>().text		= arrMatches[loop-1+10*counted];
-			obj1.transform.FindChild("lblWins").GetComponent<Text>().text			= arrWin[loop-1+10*counted];
-			obj1.transform.FindChild("lblDraws").GetComponent<Text>().text			= arrDrew[loop-1+10*counted];
-			obj1.transform.FindChild("lblLost").GetComponent<Text>().text			= arrLost[loop-1+10*counted];
-			obj1.transform.FindChild("lblScore").GetComponent<Text>().text			= arrGoal_1[loop-1+10*counted] + ":" + arrGoal_2[loop-1+10*counted];
-			obj1.transform.FindChild("lblPoints").GetComponent<Text>().text			= arrPoints[loop-1+10*counted];
+			row.transform.FindChild("lblClub").GetComponent<Text>().text			= arrTeamName[loop-1+10*counted];
+			row.transform.FindChild("lblMatches").GetComponent<Text>().text		= arrMatches[loop-1+10*counted];
+			row.transform.FindChild("lblWins").GetComponent<Text>().text			= arrWin[loop-1+10*counted];
+			row.transform.FindChild("lblDraws").GetComponent<Text>().text			= arrDrew[loop-1+10*counted];
+			row.transform.FindChild("lblLost").GetComponent<Text>().text			= arrLost[loop-1+10*counted];
+			row.transform.FindChild("lblScore").GetComponent<Text>().text			= arrGoal_1[loop-1+10*counted] + ":" + arrGoal_2[loop-1+10*counted];
+			row.transform.FindChild("lblPoints").GetComponent<Text>().text			= arrPoints[loop-1+10*counted];
 			
-			int heh;
-			int.TryParse(arrLeaguePosition[loop-1+10*counted], out heh);
-			int heh2;
-			int.TryParse(arrpkid[loop-1+10*counted], out heh2);
+			int leaguePosition;
+			int.TryParse(arrLeaguePosition[loop-1+10*counted], out leaguePosition);
+			int pkid;
+			int.TryParse(arrpkid[loop-1+10*counted], out pkid);
 			
-			if(heh == heh2){
-				obj1.transform.FindChild("imgTrend").GetComponent<Image>().overrideSprite = some;
-			}else if(heh > heh2){
-				obj1.transform.FindChild("imgTrend").GetComponent<Image>().overrideSprite = up1;
-			}else if(heh < heh2){
-				obj1.transform.FindChild("imgTrend").GetComponent<Image>().overrideSprite = up2;
+			if(leaguePosition == pkid){
+				row.transform.FindChild("imgTrend").GetComponent<Image>().overrideSprite = trendSame;
+			}else if(leaguePosition > pkid){
+				row.transform.FindChild("imgTrend").GetComponent<Image>().overrideSprite = trendUp;
+			}else if(leaguePosition < pkid){
+				row.transform.FindChild("imgTrend").GetComponent<Image>().overrideSprite = trendDown;
 			}
-			if(obj1.GetComponent<Transition>() == null)
-				obj1.AddComponent<Transition>();
+			if(row.GetComponent<Transition>() == null)
+				row.AddComponent<Transition>();
 
-			obj1.GetComponent<Transition>().opacity = 0;
+			row.GetComponent<Transition>().opacity = 0;
 
 			loop ++;
 			if(loop > 10) {

@@ -74,10 +74,10 @@ public class LoginScript : MonoBehaviour {
 			for (int i = 0; i < myNode.ChildNodes.Count; i++) {
 				XmlNode n = myNode.ChildNodes[i];
 				
-				int v = 0;
-				int.TryParse(n["StatusID"].InnerText, out v);
-				print("status " + v);
-				if(v == 1){
+				int status = 0;
+				int.TryParse(n["StatusID"].InnerText, out status);
+				print("status " + status);
+				if(status == 1){
 					if(login!=string.Empty){
 						messagePanel.GetComponent<MessageScript>().bMessage = true;
 						messagePanel.GetComponent<MessageScript>().sMessage = panel.GetComponent<Panel>().lblweb_badUserOrPassword;
@@ -86,13 +86,13 @@ public class LoginScript : MonoBehaviour {
 					} else {
 						panel.GetComponent<Panel>().click(GameObject.Find("FirstTimePanel").gameObject);
 					}
-				}else if(v == 2){
+				}else if(status == 2){
 					messagePanel.GetComponent<MessageScript>().bMessage = true;
 					messagePanel.GetComponent<MessageScript>().sMessage = panel.GetComponent<Panel>().lblweb_banned;
 					print("banned");
-				}else if(v == 3){
+				}else if(status == 3){
 					print("autologin country");
-				}else if(v == 4){
+				}else if(status == 4){
 					print("autologin ok");
 					panel.GetComponent<Panel>().login = n["Login"].InnerText;
 					int.TryParse(n["LeagueID"].InnerText, out panel.GetComponent<Panel>().leagueID);

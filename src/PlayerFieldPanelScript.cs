@@ -527,7 +527,7 @@ public class PlayerFieldPanelScript : MonoBehaviour {
 	private Sprite empty;
 
 	public WWW wwwMatch;
-	private WWW wwwCountry,wwwSavePlayer;
+	private WWW wwwPlayers,wwwSavePlayer;
 	/// <summary>
 	/// Does nothing while the panel's x position is above -100. Otherwise it refreshes the
 	/// formation text, applies a finished lineup download, clears the state after a finished save,
@@ -553,9 +553,9 @@ public class PlayerFieldPanelScript : MonoBehaviour {
 										// is one player card with PlayerID, PositionID,
 										// cmbSubstitute and setup elements. A missing element
 										// throws, and the catch drops the rest of the reply.
-										XmlNode i = doc.LastChild;
-										for (int e=0; e<i.ChildNodes.Count; e++) {
-												XmlNode card = i.ChildNodes [e];
+										XmlNode root = doc.LastChild;
+										for (int e=0; e<root.ChildNodes.Count; e++) {
+												XmlNode card = root.ChildNodes [e];
 
 												// Cards are stored by position, so more than 256
 												// cards overflow the arrays and end the parse in the
@@ -564,12 +564,12 @@ public class PlayerFieldPanelScript : MonoBehaviour {
 												arrPositionID2 [e] = card ["PositionID"].InnerText;
 												arrcmbSubstitute2 [e] = card ["cmbSubstitute"].InnerText;
 												table = card ["setup"].InnerText;
-												int def = 0;
+												int positionID = 0;
 												// A PositionID that is not a number, or is zero,
 												// parses to 0 and places nothing on the pitch.
-												int.TryParse (arrPositionID2 [e], out def);
-												if (def > 0) {			
-														setPositionPlayer (def, arrPlayerID2 [e]);
+												int.TryParse (arrPositionID2 [e], out positionID);
+												if (positionID > 0) {			
+														setPositionPlayer (positionID, arrPlayerID2 [e]);
 												}
 												if (arrcmbSubstitute2 [e] != null && arrcmbSubstitute2 [e] != string.Empty) {		
 														setSubstitutePlayer (arrcmbSubstitute2 [e], arrPlayerID2 [e]);
@@ -599,7 +599,7 @@ public class PlayerFieldPanelScript : MonoBehaviour {
 				if(wwwSavePlayer.progress==1)
 				{
 					wwwSavePlayer=null;
-					wwwCountry=null;
+					wwwPlayers=null;
 					wwwMatch=null;
 					arrPlayerID2[0]=null;
 					return;

@@ -39,7 +39,7 @@ public class PlayerPanelScript : MonoBehaviour {
     private int loop = 1;
     public GameObject panelPlayers;
     public bool bLoaded;
-	private WWW wwwCountry;
+	private WWW wwwPlayers;
 	public GameObject sourceGO;
 	/// <summary>
 	/// Stores the opener, which later receives the chosen player, and loads the squad.
@@ -60,14 +60,14 @@ public class PlayerPanelScript : MonoBehaviour {
         }
         else
         {
-			GameObject test = transform.FindChild ("Headeline_players")
+			GameObject row = transform.FindChild ("Headeline_players")
 				.transform.FindChild("lblPositionPlayers_"+(index))
 				.gameObject;
-			if(test.GetComponent<TransitionPlayers>() == null) {
-				test.AddComponent<TransitionPlayers>();
+			if(row.GetComponent<TransitionPlayers>() == null) {
+				row.AddComponent<TransitionPlayers>();
 			}
 			// Restarts the row's fade as click feedback.
-			test.GetComponent<TransitionPlayers>().opacity = 0;
+			row.GetComponent<TransitionPlayers>().opacity = 0;
 			panel.GetComponent<Panel>().audio.Play();
 			// The chosen ID goes back to the opener. SpecialistPanelScript is checked first, so it
 			// wins if both components are present.
@@ -180,11 +180,11 @@ public class PlayerPanelScript : MonoBehaviour {
     /// </summary>
     private Sprite getOverall(string val)
     {
-        int o;
-        int.TryParse(val, out o);
+        int strength;
+        int.TryParse(val, out strength);
         // Integer division by 300. For example, 4500 gives 31 - 15 = 16. A value of 0 or an
         // unparsable string gives 31, which is clamped to 30. Any value of 9000 or more ends at 1.
-        int ovr = 31 - ((o) / 300);
+        int ovr = 31 - ((strength) / 300);
         if (ovr > 30)
         {
             ovr = 30;
@@ -193,8 +193,8 @@ public class PlayerPanelScript : MonoBehaviour {
         {
             ovr = 1;
         }
-        var tempSprite = (Texture2D)Resources.Load("Progress/" + ovr.ToString());
-        return Sprite.Create(tempSprite, new Rect(0, 0, tempSprite.width, tempSprite.height), new Vector2(0.5f, 0.5f));
+        var texture = (Texture2D)Resources.Load("Progress/" + ovr.ToString());
+        return Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
     }
 
     /// <summary>
@@ -203,8 +203,8 @@ public class PlayerPanelScript : MonoBehaviour {
     public Sprite getFlag(string state)
     {
         state = state.ToLower();
-        var nspriteLeg = (Texture2D)Resources.Load("Flags/" + state);
-        return Sprite.Create(nspriteLeg, new Rect(0, 0, nspriteLeg.width, nspriteLeg.height), new Vector2(0.5f, 0.5f));
+        var texture = (Texture2D)Resources.Load("Flags/" + state);
+        return Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
     }
 
     /// <summary>

@@ -18,7 +18,7 @@ public class PlayersPanelScript : MonoBehaviour {
     private GameObject leaguePanel;
 
     public bool bLoaded;
-    WWW wwwCountry;
+    WWW wwwPlayers;
 
     int loop = 1;
     public string[] arrPlayerID = new string[256];
@@ -75,10 +75,10 @@ public class PlayersPanelScript : MonoBehaviour {
     public void loadPlayers() {
         refreshLabels();
 
-        if (wwwCountry == null) {
+        if (wwwPlayers == null) {
             bLoaded = true;
 
-            wwwCountry = new WWW("http://game-server.example/action/players.asp?device=" + SystemInfo.deviceUniqueIdentifier);
+            wwwPlayers = new WWW("http://game-server.example/action/players.asp?device=" + SystemInfo.deviceUniqueIdentifier);
         }//loadowanie 
     }
 
@@ -122,14 +122,14 @@ public class PlayersPanelScript : MonoBehaviour {
             }
         }
 
-        if (wwwCountry != null && wwwCountry.progress == 1) {
+        if (wwwPlayers != null && wwwPlayers.progress == 1) {
             try {
-                XmlDocument xmld = new XmlDocument();
-                xmld.LoadXml(wwwCountry.text);
-                XmlNode xns = xmld.LastChild;
+                XmlDocument xmlDoc = new XmlDocument();
+                xmlDoc.LoadXml(wwwPlayers.text);
+                XmlNode root = xmlDoc.LastChild;
                 playerCount = 0;
-                for (int n = 0; n < xns.ChildNodes.Count; n++) {
-                    XmlNode node = xns.ChildNodes[n];
+                for (int n = 0; n < root.ChildNodes.Count; n++) {
+                    XmlNode node = root.ChildNodes[n];
                     arrPlayerID[n] = node["PlayerID"].InnerText;
                     arrNumber[n] = node["Number"].InnerText;
                     arrName[n] = node["Name"].InnerText;
@@ -169,7 +169,7 @@ public class PlayersPanelScript : MonoBehaviour {
             } catch (Exception) {
 
             }
-            wwwCountry = null;
+            wwwPlayers = null;
 
             invokeBlink();
         }
@@ -211,74 +211,74 @@ public class PlayersPanelScript : MonoBehaviour {
 
     public void blink() {
 
-        GameObject panel = transform.FindChild("Headeline_players").transform.FindChild("lblPositionPlayers_" + (loop)).gameObject;
+        GameObject row = transform.FindChild("Headeline_players").transform.FindChild("lblPositionPlayers_" + (loop)).gameObject;
         if (arrStrenght[loop - 1 + 10 * counted] == string.Empty || arrStrenght[loop - 1 + 10 * counted] == null) {
-            panel.transform.FindChild("lblPlayerName").GetComponent<Text>().text = string.Empty;
-            panel.transform.FindChild("lblPlayerNumber").GetComponent<Text>().text = string.Empty;
-            panel.transform.FindChild("lblStrenght").GetComponent<Text>().text = string.Empty;
-            panel.transform.FindChild("lblFatigue").GetComponent<Text>().text = string.Empty;
-            panel.transform.FindChild("lblPosition").GetComponent<Text>().text = string.Empty;
-            panel.transform.FindChild("imgFlag").GetComponent<Image>().overrideSprite = spVata;
-            panel.transform.FindChild("imgStrenght").GetComponent<Image>().overrideSprite = spVata;
-            panel.transform.FindChild("imgYellow_4").GetComponent<Image>().overrideSprite = spVata;
-            panel.transform.FindChild("imgYellow_3").GetComponent<Image>().overrideSprite = spVata;
-            panel.transform.FindChild("imgYellow_2").GetComponent<Image>().overrideSprite = spVata;
-            panel.transform.FindChild("imgYellow_1").GetComponent<Image>().overrideSprite = spVata;
-            panel.transform.FindChild("imgRed").GetComponent<Image>().overrideSprite = spVata;
-            panel.transform.FindChild("imgAid").GetComponent<Image>().overrideSprite = spVata;
+            row.transform.FindChild("lblPlayerName").GetComponent<Text>().text = string.Empty;
+            row.transform.FindChild("lblPlayerNumber").GetComponent<Text>().text = string.Empty;
+            row.transform.FindChild("lblStrenght").GetComponent<Text>().text = string.Empty;
+            row.transform.FindChild("lblFatigue").GetComponent<Text>().text = string.Empty;
+            row.transform.FindChild("lblPosition").GetComponent<Text>().text = string.Empty;
+            row.transform.FindChild("imgFlag").GetComponent<Image>().overrideSprite = spVata;
+            row.transform.FindChild("imgStrenght").GetComponent<Image>().overrideSprite = spVata;
+            row.transform.FindChild("imgYellow_4").GetComponent<Image>().overrideSprite = spVata;
+            row.transform.FindChild("imgYellow_3").GetComponent<Image>().overrideSprite = spVata;
+            row.transform.FindChild("imgYellow_2").GetComponent<Image>().overrideSprite = spVata;
+            row.transform.FindChild("imgYellow_1").GetComponent<Image>().overrideSprite = spVata;
+            row.transform.FindChild("imgRed").GetComponent<Image>().overrideSprite = spVata;
+            row.transform.FindChild("imgAid").GetComponent<Image>().overrideSprite = spVata;
         } else {
 
-            panel.transform.FindChild("lblPlayerName").GetComponent<Text>().text = arrSurname[loop - 1 + 10 * counted] + " " + arrName[loop - 1 + 10 * counted];
-            panel.transform.FindChild("lblPlayerNumber").GetComponent<Text>().text = arrNumber[loop - 1 + 10 * counted];
-            panel.transform.FindChild("lblStrenght").GetComponent<Text>().text = arrStrenght[loop - 1 + 10 * counted];
+            row.transform.FindChild("lblPlayerName").GetComponent<Text>().text = arrSurname[loop - 1 + 10 * counted] + " " + arrName[loop - 1 + 10 * counted];
+            row.transform.FindChild("lblPlayerNumber").GetComponent<Text>().text = arrNumber[loop - 1 + 10 * counted];
+            row.transform.FindChild("lblStrenght").GetComponent<Text>().text = arrStrenght[loop - 1 + 10 * counted];
 
-            panel.transform.FindChild("lblFatigue").GetComponent<Text>().text = arrFatigue[loop - 1 + 10 * counted];
-            panel.transform.FindChild("lblPosition").GetComponent<Text>().text = arrMark[loop - 1 + 10 * counted];
-            panel.transform.FindChild("imgFlag").GetComponent<Image>().overrideSprite = getFlag(arrNationality[loop - 1 + 10 * counted]);
-            panel.transform.FindChild("imgStrenght").GetComponent<Image>().overrideSprite = getOverall(arrStrenght[loop - 1 + 10 * counted]);
+            row.transform.FindChild("lblFatigue").GetComponent<Text>().text = arrFatigue[loop - 1 + 10 * counted];
+            row.transform.FindChild("lblPosition").GetComponent<Text>().text = arrMark[loop - 1 + 10 * counted];
+            row.transform.FindChild("imgFlag").GetComponent<Image>().overrideSprite = getFlag(arrNationality[loop - 1 + 10 * counted]);
+            row.transform.FindChild("imgStrenght").GetComponent<Image>().overrideSprite = getOverall(arrStrenght[loop - 1 + 10 * counted]);
 
             int iCard = 0;
             int.TryParse(arrYellowCard[loop - 1 + 10 * counted], out iCard);
             if (iCard < 4) {
-                panel.transform.FindChild("imgYellow_4").GetComponent<Image>().overrideSprite = spVata;
+                row.transform.FindChild("imgYellow_4").GetComponent<Image>().overrideSprite = spVata;
             } else {
-                panel.transform.FindChild("imgYellow_4").GetComponent<Image>().overrideSprite = spYellowCard;
+                row.transform.FindChild("imgYellow_4").GetComponent<Image>().overrideSprite = spYellowCard;
             }
             if (iCard < 3) {
-                panel.transform.FindChild("imgYellow_3").GetComponent<Image>().overrideSprite = spVata;
+                row.transform.FindChild("imgYellow_3").GetComponent<Image>().overrideSprite = spVata;
             } else {
-                panel.transform.FindChild("imgYellow_3").GetComponent<Image>().overrideSprite = spYellowCard;
+                row.transform.FindChild("imgYellow_3").GetComponent<Image>().overrideSprite = spYellowCard;
             }
             if (iCard < 2) {
-                panel.transform.FindChild("imgYellow_2").GetComponent<Image>().overrideSprite = spVata;
+                row.transform.FindChild("imgYellow_2").GetComponent<Image>().overrideSprite = spVata;
             } else {
-                panel.transform.FindChild("imgYellow_2").GetComponent<Image>().overrideSprite = spYellowCard;
+                row.transform.FindChild("imgYellow_2").GetComponent<Image>().overrideSprite = spYellowCard;
             }
             if (iCard < 1) {
-                panel.transform.FindChild("imgYellow_1").GetComponent<Image>().overrideSprite = spVata;
+                row.transform.FindChild("imgYellow_1").GetComponent<Image>().overrideSprite = spVata;
             } else {
-                panel.transform.FindChild("imgYellow_1").GetComponent<Image>().overrideSprite = spYellowCard;
+                row.transform.FindChild("imgYellow_1").GetComponent<Image>().overrideSprite = spYellowCard;
             }
             int.TryParse(arrRedCard[loop - 1 + 10 * counted], out iCard);
             if (iCard < 1) {
-                panel.transform.FindChild("imgRed").GetComponent<Image>().overrideSprite = spVata;
+                row.transform.FindChild("imgRed").GetComponent<Image>().overrideSprite = spVata;
             } else {
-                panel.transform.FindChild("imgRed").GetComponent<Image>().overrideSprite = spRedCard;
+                row.transform.FindChild("imgRed").GetComponent<Image>().overrideSprite = spRedCard;
             }
 
             int.TryParse(arrInjury[loop - 1 + 10 * counted], out iCard);
             if (iCard < 1) {
-                panel.transform.FindChild("imgAid").GetComponent<Image>().overrideSprite = spVata;
+                row.transform.FindChild("imgAid").GetComponent<Image>().overrideSprite = spVata;
             } else {
-                panel.transform.FindChild("imgAid").GetComponent<Image>().overrideSprite = spFirstAid;
+                row.transform.FindChild("imgAid").GetComponent<Image>().overrideSprite = spFirstAid;
             }
         }
 
 
-        if (panel.GetComponent<TransitionPlayers>() == null) {
-            panel.AddComponent<TransitionPlayers>();
+        if (row.GetComponent<TransitionPlayers>() == null) {
+            row.AddComponent<TransitionPlayers>();
         }
-        panel.GetComponent<TransitionPlayers>().opacity = 0;
+        row.GetComponent<TransitionPlayers>().opacity = 0;
         loop++;
         if (loop > 10) {
             loop = 1;

@@ -81,23 +81,23 @@ public class RegistrationPanelScript : MonoBehaviour {
 
         if (www != null && www.progress == 1) {
             try {
-                XmlDocument xmld = new XmlDocument();
-                xmld.LoadXml(www.text);
+                XmlDocument xmlDoc = new XmlDocument();
+                xmlDoc.LoadXml(www.text);
 
-                XmlNode xns = xmld.LastChild;
+                XmlNode root = xmlDoc.LastChild;
 
 
-                for (int n = 0; n < xns.ChildNodes.Count; n++) {
-                    XmlNode node = xns.ChildNodes[n];
-                    int iVal = 0;
-                    int.TryParse(node["StatusID"].InnerText, out iVal);
-                    if (iVal == 1) {
+                for (int n = 0; n < root.ChildNodes.Count; n++) {
+                    XmlNode node = root.ChildNodes[n];
+                    int status = 0;
+                    int.TryParse(node["StatusID"].InnerText, out status);
+                    if (status == 1) {
                         print("Registration ok");
                         panel.GetComponent<Panel>().click(GameObject.Find("FreeLeaguesPanel").gameObject);
                         panel.GetComponent<Panel>().setPanels();
                         GameObject.Find("FreeLeaguesPanel").GetComponent<FreeLeaguePanelScript>().loadTeams();
                         www = null;
-                    } else if (iVal == 3) {
+                    } else if (status == 3) {
                         print("used");
                         GameObject.Find("MessagePanel").GetComponent<MessageScript>().bMessage = true;
                         GameObject.Find("MessagePanel").GetComponent<MessageScript>().sMessage = panel.GetComponent<Panel>().lblweb_accout_used;

@@ -46,47 +46,47 @@ public class TacticPanelScript : MonoBehaviour {
 		
 		// Sprites are built from whole textures with a centred pivot; the array order must match
 		// the option order the server sends, since the same index picks both text and picture.
-		var temObj = (Texture2D)Resources.Load("Match/field_normal");
+		var texture = (Texture2D)Resources.Load("Match/field_normal");
 		
-		arrOffensiveImg[0] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
-		temObj = (Texture2D)Resources.Load("Match/field_counterattack");
-		arrOffensiveImg[1] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
-		temObj = (Texture2D)Resources.Load("Match/field_pressing");
-		arrOffensiveImg[2] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
-		temObj = (Texture2D)Resources.Load("Match/field_middle");
-		arrOffensiveImg[3] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
-		temObj = (Texture2D)Resources.Load("Match/field_wing");
-		arrOffensiveImg[4] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
+		arrOffensiveImg[0] = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+		texture = (Texture2D)Resources.Load("Match/field_counterattack");
+		arrOffensiveImg[1] = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+		texture = (Texture2D)Resources.Load("Match/field_pressing");
+		arrOffensiveImg[2] = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+		texture = (Texture2D)Resources.Load("Match/field_middle");
+		arrOffensiveImg[3] = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+		texture = (Texture2D)Resources.Load("Match/field_wing");
+		arrOffensiveImg[4] = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 		
-		temObj = (Texture2D)Resources.Load("Match/pass_short");
-		arrPassingImg[0] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
-		temObj = (Texture2D)Resources.Load("Match/pass_long");
-		arrPassingImg[1] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
-		temObj = (Texture2D)Resources.Load("Match/pass_keep");
-		arrPassingImg[2] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
+		texture = (Texture2D)Resources.Load("Match/pass_short");
+		arrPassingImg[0] = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+		texture = (Texture2D)Resources.Load("Match/pass_long");
+		arrPassingImg[1] = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+		texture = (Texture2D)Resources.Load("Match/pass_keep");
+		arrPassingImg[2] = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 		
-		temObj = (Texture2D)Resources.Load("Match/mentality_attack_middle_back");
-		arrMentalityImg[0] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
-		temObj = (Texture2D)Resources.Load("Match/mentality_middle_back");
-		arrMentalityImg[1] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
-		temObj = (Texture2D)Resources.Load("Match/mentality_nornal");
-		arrMentalityImg[2] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
-		temObj = (Texture2D)Resources.Load("Match/mentality_middle_to_attack");
-		arrMentalityImg[3] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
-		temObj = (Texture2D)Resources.Load("Match/mentality_counter_attack");
-		arrMentalityImg[4] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
+		texture = (Texture2D)Resources.Load("Match/mentality_attack_middle_back");
+		arrMentalityImg[0] = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+		texture = (Texture2D)Resources.Load("Match/mentality_middle_back");
+		arrMentalityImg[1] = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+		texture = (Texture2D)Resources.Load("Match/mentality_nornal");
+		arrMentalityImg[2] = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+		texture = (Texture2D)Resources.Load("Match/mentality_middle_to_attack");
+		arrMentalityImg[3] = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+		texture = (Texture2D)Resources.Load("Match/mentality_counter_attack");
+		arrMentalityImg[4] = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 		
 		
-		temObj = (Texture2D)Resources.Load("Match/style_1");
-		arrStyleImg[0] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
-		temObj = (Texture2D)Resources.Load("Match/style_2");
-		arrStyleImg[1] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
-		temObj = (Texture2D)Resources.Load("Match/style_3");
-		arrStyleImg[2] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
-		temObj = (Texture2D)Resources.Load("Match/style_4");
-		arrStyleImg[3] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
-		temObj = (Texture2D)Resources.Load("Match/style_5");
-		arrStyleImg[4] = Sprite.Create(temObj, new Rect(0, 0, temObj.width, temObj.height), new Vector2(0.5f, 0.5f));
+		texture = (Texture2D)Resources.Load("Match/style_1");
+		arrStyleImg[0] = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+		texture = (Texture2D)Resources.Load("Match/style_2");
+		arrStyleImg[1] = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+		texture = (Texture2D)Resources.Load("Match/style_3");
+		arrStyleImg[2] = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+		texture = (Texture2D)Resources.Load("Match/style_4");
+		arrStyleImg[3] = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+		texture = (Texture2D)Resources.Load("Match/style_5");
+		arrStyleImg[4] = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 	}
 	
 	public void save(){
