@@ -15,7 +15,7 @@ public class PlayerFieldPanelScript : MonoBehaviour {
 	public int indexSetup=0;
 	private string[] arrSetup = new string[19];
 
-	private string[] indexSetup0 = new string[ 19 ]{   
+	private string[] arrSetupRoles = new string[ 19 ]{   
 		"G,CW,C,C,CW,W,M,M,W,F,F", 
 		"G,CW,C,C,CW,W,M,M,W,F,F", 
 		"G,CW,C,C,CW,W,M,M,M,W,F",
@@ -46,7 +46,7 @@ public class PlayerFieldPanelScript : MonoBehaviour {
 
 	public void Start()
 	{
-		print (indexSetup0.Length);
+		print (arrSetupRoles.Length);
 		arrSetup[0]="4-4-2";
 		arrSetup[1]="4-1-2-1-2";
 		arrSetup[2]="4-5-1";
@@ -384,7 +384,7 @@ public class PlayerFieldPanelScript : MonoBehaviour {
 	{
 		// Only the first eleven labels are read, so the longer label list at index 11 shows just
 		// its first eleven entries.
-		string[] arr = indexSetup0[indexSetup].Split(','); 
+		string[] arr = arrSetupRoles[indexSetup].Split(','); 
 		for(int i=1;i<12;i++)
 		{
 			Vector3 vec = new Vector3 (arrSetupPos [indexSetup, i - 1, 0], arrSetupPos [indexSetup, i - 1, 1], 0	);
@@ -645,7 +645,7 @@ public class PlayerFieldPanelScript : MonoBehaviour {
 	/// Fills arrSetupPos[formation, slot, 0 for x or 1 for y] for the 19 formations. It runs once
 	/// from Start, so imgField must already have its final size at that point. Slot 0 is always the
 	/// goalkeeper at ty(470), centred. Rows at ty(370), ty(210) or ty(270), and ty(50) move from
-	/// defence to attack. The formation index must match arrSetup and indexSetup0.
+	/// defence to attack. The formation index must match arrSetup and arrSetupRoles.
 	/// </summary>
 	private void naplnSetup()
 	{

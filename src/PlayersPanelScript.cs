@@ -109,9 +109,9 @@ public class PlayersPanelScript : MonoBehaviour {
                     FaceOk++;
                     try {
                         texture = arrWWW[n].texture;
-                        byte[] bb = texture.EncodeToPNG();
-                        string s = Convert.ToBase64String(bb);
-                        PlayerPrefs.SetString(arrPlayerID[n], s);
+                        byte[] png = texture.EncodeToPNG();
+                        string base64 = Convert.ToBase64String(png);
+                        PlayerPrefs.SetString(arrPlayerID[n], base64);
                         PlayerPrefs.SetInt(arrPlayerID[n] + "_w", texture.width);
                         PlayerPrefs.SetInt(arrPlayerID[n] + "_h", texture.height);
                         arrWWW[n] = null;
